@@ -1,0 +1,51 @@
+using EduUtils.Common;
+using System;
+using UnityEngine;
+
+[ExecuteInEditMode ()]
+public class HousePart : MonoBehaviour
+{
+
+    /// <summary>
+    /// -1 means unset; any other value set in the inspector skips parsing the name.
+    /// </summary>
+    public int partIndex = -1;
+
+	// Use this for initialization
+	void Awake ()
+    {
+        // Runs in edit mode too, so a bad name throws in the editor as well.
+        if (partIndex != -1)
+            return;
+
+        // Reads the first run of digits in the object name, so "Part12b" gives 12.
+        char[] charArr = name.ToCharArray();
+        string s = string.Empty;
+        bool b = true;
+        int index = -1;
+        for (int i = 0; i < charArr.Length; i++)
+        {
+            if (StringUtils.isInt(charArr[i]))
+            {
+                index = i;
+                break;
+            }
+        }
+        if (index == -1)
+            throw new Exception("Wrong gameObject.name format");
+        while (b)
+        {
+            if (StringUtils.isInt(charArr[index]))
+                s += charArr[index]; ;
+
+            if (!StringUtils.isInt(charArr[index]))
+                b = false;
+
+            index++;
+            if (index == charArr.Length)
+                b = false;
+        }
+        partIndex = Int32.Parse(s);
+	}
+	
+}
