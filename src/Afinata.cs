@@ -89,7 +89,7 @@ public class Afinata : EduUtils.Interface.MainGameScript {
     {
         // Replay is only possible while answers are accepted, so it cannot overlap the first
         // playback of the sentence.
-        if (type == MouseEventType.DOWN && canClick)
+        if (type == MouseEventType.MOUSE_DOWN && canClick)
         {
             Debug.Log("reloadSound");
             // Stops the earlier replay so two copies of the voice never play together.
@@ -243,7 +243,7 @@ public class Afinata : EduUtils.Interface.MainGameScript {
         
         // A wrongly clicked part is ignored for the rest of the round, so it cannot cost a second
         // life.
-        if (type == MouseEventType.DOWN && canClick && !clickedAlready.Contains(target))
+        if (type == MouseEventType.MOUSE_DOWN && canClick && !clickedAlready.Contains(target))
         {
 
             // Stored in a field because blink runs later and needs to know which outline to turn

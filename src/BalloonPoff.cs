@@ -126,7 +126,7 @@ public class BalloonPoff : MainGameScript
 	 */
 	void launch(GameObject target, MouseEventType type)
 	{
-		if (type == MouseEventType.MouseDown && canClick)  
+		if (type == MouseEventType.MOUSE_DOWN && canClick)  
 		{
 			Debug.Log("launched");
 

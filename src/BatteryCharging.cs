@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using EduUtils.Utils;
 using EduUtils.Visual;
 
 /// <summary>

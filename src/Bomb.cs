@@ -68,7 +68,7 @@ public class Bomb : MonoBehaviour
         GameObject instantiateBoom = Instantiate(boomEffect);
         instantiateBoom.transform.position = this.transform.position;
         SoundLayer layer = SoundManager.getInstance().getLayerByName("SFX");
-        Sound s = layer.getSoundByName("smoke_bomb");
+        SoundClip s = layer.getSoundByName("smoke_bomb");
         s.Play();
         // A fresh bomb is spawned at the same spot MainCarrot uses in Start, so one is always
         // ready to pick up.

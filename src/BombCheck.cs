@@ -30,7 +30,7 @@ public class BombCheck : MonoBehaviour {
         circle = Instantiate(this.radius) as GameObject;
     }
     private void takeIt(GameObject target, MouseEventType type) {
-        if (type == MouseEventType.down && GameObject.Find("SCRIPT").GetComponent<Garbage>().canClick) {
+        if (type == MouseEventType.MOUSE_DOWN && GameObject.Find("SCRIPT").GetComponent<Garbage>().canClick) {
             if (!isFollowing) {
                 circle = Instantiate(radius) as GameObject;
                 isFollowing = true;

@@ -8,9 +8,6 @@ using EduUtils.Sound;
 using EduUtils.Visual;
 using EduUtils.Events;
 using EduUtils.Interface;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Core.PathCore;
-using DG.Tweening.Plugins.Options;
 
 /// <summary>
 /// Runs the box-swap round loop: deals numbered boxes into groups, lets the player swap one box
@@ -511,7 +508,7 @@ public class BoxSwap : MainGameScript {
 	{
 		// Clicks are ignored while canClick is false. That covers a running swap, a won round and
 		// the re-deal.
-		if (type == MouseEventType.OnClick && canClick) {
+		if (type == MouseEventType.CLICK && canClick) {
 			if (curLvl == 0) {
 				if (target.transform.position.x <0) {
 					leftBox = target;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using EduUtils.Interface;
 using EduUtils.Visual;
-using UnityEngine.UI;
 using EduUtils.GameUtil;
 using EduUtils.Sound;
 using System.Collections.Generic;

@@ -97,7 +97,7 @@ public class ClockGame : MainGameScript
 		if (!canClick || clickedAlready.Contains(go))
 			return;
 		
-		if (type == MouseEventType.MouseDown) {
+		if (type == MouseEventType.MOUSE_DOWN) {
 			DigitalClockFace clock = go.GetComponent<DigitalClockFace> ();
 			if (clock.minutes == analogClock.minutes && clock.hours == analogClock.hours) {
 				// the player click on the right choice

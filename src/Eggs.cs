@@ -2,7 +2,6 @@ using UnityEngine;
 using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.GameUtil;
-using EduUtils.GameUtil.Dialog;
 
 /// <summary>
 /// Chickens lay eggs every two seconds; space toggles Tino up and down, and only while down does he

@@ -8,7 +8,6 @@ using EduUtils.Visual;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Word-spelling game: a random level shows animal words, and the player picks letter tiles in the

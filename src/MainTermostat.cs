@@ -3,7 +3,6 @@ using UnityEngine;
 using EduUtils.Events;
 using DG.Tweening;
 using EduUtils.Interface;
-using EduUtils.Utils;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using EduUtils.GameUtil;

@@ -5,7 +5,6 @@ using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
 using EduUtils.Sound;
-using EduUtils.Utils;
 using EduUtils.Visual;
 using UnityEngine;
 

@@ -11,6 +11,7 @@ using EduUtils.Sound;
 using EduUtils.Common;
 using System.Diagnostics;
 using UnityEngine.Events;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// A 3x3 sum puzzle: every row and column of the grid must add up to target. Cells are
@@ -65,7 +66,7 @@ public class SudokuBoard : MainGameScript {
     }
 
     private void buttonClick(GameObject go, MouseEventType type) {
-        if (type == MouseEventType.down && selectedParent != null && canClick) {
+        if (type == MouseEventType.MOUSE_DOWN && selectedParent != null && canClick) {
             sManager.Play(clickFXClip);
             ObjectSequence sq = null;
             foreach (ObjectSequence a in grid)
@@ -352,7 +353,7 @@ public class SudokuBoard : MainGameScript {
     }
 
     private void numberParentClicked(GameObject target, MouseEventType type) {
-        if (type == MouseEventType.down && canClick) {
+        if (type == MouseEventType.MOUSE_DOWN && canClick) {
             sManager.Play(clickFXClip);
             if (selectedParent != null) {
                 _2dxFX_ColorRGB rgb = selectedParent.GetComponent<_2dxFX_ColorRGB>();

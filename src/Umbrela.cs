@@ -171,7 +171,7 @@ public class Umbrela : MainGameScript
 	void numberDown(GameObject target, MouseEventType type)
 	{
 		// Arrows already added to clickedAlreadyFinal belong to a solved row and stay locked.
-		if (type == MouseEventType.MouseDown && canClick && !clickedAlreadyFinal.Contains(target))
+		if (type == MouseEventType.MOUSE_DOWN && canClick && !clickedAlreadyFinal.Contains(target))
 		{
 			int indx  = System.Array.IndexOf(downArrow, target);
 			// Changing a digit clears the wrong-answer list, so a button clicked wrongly can be
@@ -190,7 +190,7 @@ public class Umbrela : MainGameScript
 	 */
 	void numberUp(GameObject target, MouseEventType type)
 	{
-		if (type == MouseEventType.MouseDown && canClick && !clickedAlreadyFinal.Contains(target))
+		if (type == MouseEventType.MOUSE_DOWN && canClick && !clickedAlreadyFinal.Contains(target))
 		{
 			int indx  = System.Array.IndexOf(upArrow, target);
 			clickedAlready  = new List<GameObject> ();
@@ -284,7 +284,7 @@ public class Umbrela : MainGameScript
 	{
 		// A button that was already judged wrong or right is ignored until the digits change or
 		// the screen restarts.
-		if (type == MouseEventType.MouseDown  && canClick && !clickedAlready.Contains(target) && !clickedAlreadyFinal.Contains(target)) // u clicked the result
+		if (type == MouseEventType.MOUSE_DOWN  && canClick && !clickedAlready.Contains(target) && !clickedAlreadyFinal.Contains(target)) // u clicked the result
 		{
 			// Each row is identified by the answer button's scene name, so renaming those objects
 			// stops the row from being accepted.

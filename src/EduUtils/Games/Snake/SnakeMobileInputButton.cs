@@ -20,7 +20,7 @@ public class SnakeMobileInputButton : MonoBehaviour {
 
         void HandleMouseEvent(GameObject target, MouseEventType type)
         {
-            if (type == MouseEventType.DOWN)
+            if (type == MouseEventType.MOUSE_DOWN)
             {
                 pressed = true;
             }

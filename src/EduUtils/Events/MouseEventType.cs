@@ -1,0 +1,8 @@
+namespace EduUtils.Events
+{
+    public enum MouseEventType
+    {
+        MOUSE_DOWN,
+        CLICK
+    }
+}

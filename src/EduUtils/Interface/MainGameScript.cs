@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace EduUtils.Interface
+{
+    /// <summary>
+    /// Base of every game's main script.
+    /// </summary>
+    public class MainGameScript : MonoBehaviour
+    {
+        /// <summary>
+        /// Reports the end of the game: 1 won, 0 lost.
+        /// </summary>
+        public void die(int result)
+        {
+            Debug.Log("die(" + result + "): game " + (result == 1 ? "won" : "lost"));
+        }
+    }
+}
