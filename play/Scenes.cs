@@ -46,11 +46,6 @@ namespace Play
 
         /// <summary>Holds the prefabs: inactive, so its templates get no messages, while their
         /// clones come out active.</summary>
-        static GameObject Prefabs
-        {
-            get { return GameObject.Find("Prefabs") ?? MakePrefabs(); }
-        }
-
         static GameObject MakePrefabs()
         {
             GameObject holder = new GameObject("Prefabs");
