@@ -64,8 +64,8 @@ public class PipeGame : MainGameScript
 		if (type == MouseEventType.CLICK && canClick)
 		{
 			sManager.Play(clickFXClip);
-			// Cycles through the shapes and wraps to 0 after reaching index maxPipes.
-			if(target.GetComponent<ObjectSequence>().CurrentChildIndex == maxPipes)
+			// Cycles through the shapes and wraps to 0 after the last one, index maxPipes-1.
+			if(target.GetComponent<ObjectSequence>().CurrentChildIndex == maxPipes - 1)
 			{
 				target.GetComponent<ObjectSequence>().CurrentChildIndex = 0;
 			}
