@@ -27,6 +27,7 @@ namespace Play
             if (w.Length == 0) return null;
             string[] known = { "wait", "click", "mouse", "press", "trigger", "stay", "exit", "collide", "send", "show" };
             if (!known.Contains(w[0])) return "unknown command '" + w[0] + "'; known: " + Commands;
+            if ((w[0] == "click" || w[0] == "show") && w.Length > 2) w = new[] { w[0], string.Join(" ", w.Skip(1)) }; // names with spaces ("bifa rosie (1)")
             int args = w[0] == "wait" || w[0] == "click" || w[0] == "press" || w[0] == "show" ? 1 : 2;
             if (w.Length != args + 1) return "usage: " + Commands;
             try
