@@ -133,8 +133,8 @@ public class ClockGame : MainGameScript
 	void HandleParticleSystemDone (ParticleSystemEvent target)
 	{
 		asked ++;
-		// The greater-than comparison means questionsToAsk + 1 correct answers are needed to win.
-		if (asked > questionsToAsk) {
+		// The game is won after questionsToAsk correct answers.
+		if (asked >= questionsToAsk) {
 			Debug.Log("end game good!");
 			// end game good
 			die(1);
