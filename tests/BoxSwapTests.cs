@@ -21,12 +21,13 @@ namespace Tests
             return Level0 ? (x < 0 ? 0 : 1) : (x < -5 ? 0 : x > 5 ? 2 : 1);
         }
 
-        static int Value(string box)
+        internal static int Value(string box)
         {
             return (int)Index(box) + 1;
         }
 
-        static bool Lit(string box)
+        /// <summary>Whether the digit shown lights up as picked (BoxSwaper's tiles too).</summary>
+        internal static bool Lit(string box)
         {
             return Get<EduUtils.Visual.ObjectSequence>(box).CurrentChild.GetComponent<_2dxFX_ColorChange>().enabled;
         }
@@ -36,35 +37,39 @@ namespace Tests
             return (int)(Index("board0") * 10 + Index("board1"));
         }
 
-        /// <summary>The fewest swaps (three at most) across groups that make every group add to
-        /// the board's number, from the boxes' numbers and places.</summary>
         static List<string[]> Solve()
         {
             string[] boxes = Boxes();
-            int[] group = boxes.Select(Group).ToArray(), value = boxes.Select(Value).ToArray();
-            int[] sums = new int[Level0 ? 2 : 3];
-            for (int i = 0; i < boxes.Length; i++) sums[group[i]] += value[i];
-            for (int depth = 1; depth <= 3; depth++)
+            return FewestSwaps(boxes, boxes.Select(Group).ToArray(), boxes.Select(Value).ToArray(), Target(), 3);
+        }
+
+        /// <summary>The fewest swaps (maxDepth at most) of items between groups that make every
+        /// group add to target; BoxSwaper's tests use it too.</summary>
+        internal static List<string[]> FewestSwaps(string[] items, int[] group, int[] value, int target, int maxDepth)
+        {
+            int[] sums = new int[group.Max() + 1];
+            for (int i = 0; i < items.Length; i++) sums[group[i]] += value[i];
+            for (int depth = 1; depth <= maxDepth; depth++)
             {
-                List<string[]> swaps = Search(boxes, group, value, sums, Target(), depth);
+                List<string[]> swaps = Search(items, group, value, sums, target, depth);
                 if (swaps != null) return swaps;
             }
             return null;
         }
 
-        static List<string[]> Search(string[] boxes, int[] group, int[] value, int[] sums, int target, int depth)
+        static List<string[]> Search(string[] items, int[] group, int[] value, int[] sums, int target, int depth)
         {
             if (sums.All(s => s == target)) return new List<string[]>();
             if (depth == 0) return null;
-            for (int a = 0; a < boxes.Length; a++)
-                for (int b = a + 1; b < boxes.Length; b++)
+            for (int a = 0; a < items.Length; a++)
+                for (int b = a + 1; b < items.Length; b++)
                 {
                     int ga = group[a], gb = group[b], d = value[b] - value[a];
                     if (ga == gb || d == 0) continue;
                     sums[ga] += d; sums[gb] -= d; group[a] = gb; group[b] = ga;
-                    List<string[]> rest = Search(boxes, group, value, sums, target, depth - 1);
+                    List<string[]> rest = Search(items, group, value, sums, target, depth - 1);
                     sums[ga] -= d; sums[gb] += d; group[a] = ga; group[b] = gb;
-                    if (rest != null) return rest.Prepend(new[] { boxes[a], boxes[b] }).ToList();
+                    if (rest != null) return rest.Prepend(new[] { items[a], items[b] }).ToList();
                 }
             return null;
         }

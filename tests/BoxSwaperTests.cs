@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Tests.Game;
+using static Tests.BoxSwapTests;
 
 namespace Tests
 {
@@ -20,16 +21,6 @@ namespace Tests
             return Find(tile).transform.parent.name;
         }
 
-        static int Value(string tile)
-        {
-            return (int)Index(tile) + 1;
-        }
-
-        static bool Lit(string tile)
-        {
-            return Get<EduUtils.Visual.ObjectSequence>(tile).CurrentChild.GetComponent<_2dxFX_ColorChange>().enabled;
-        }
-
         static int Asked()
         {
             return (int)(Index("asked0") * 10 + Index("asked1"));
@@ -40,33 +31,9 @@ namespace Tests
         static List<string[]> Solve()
         {
             string[] tiles = Tiles();
-            string[] names = tiles.Select(Box).Distinct().ToArray();
-            int[] box = tiles.Select(t => System.Array.IndexOf(names, Box(t))).ToArray(), value = tiles.Select(Value).ToArray();
-            int[] sums = new int[names.Length];
-            for (int i = 0; i < tiles.Length; i++) sums[box[i]] += value[i];
-            for (int depth = 1; depth <= 5; depth++)
-            {
-                List<string[]> swaps = Search(tiles, box, value, sums, Asked(), depth);
-                if (swaps != null) return swaps;
-            }
-            return null;
-        }
-
-        static List<string[]> Search(string[] tiles, int[] box, int[] value, int[] sums, int target, int depth)
-        {
-            if (sums.All(s => s == target)) return new List<string[]>();
-            if (depth == 0) return null;
-            for (int a = 0; a < tiles.Length; a++)
-                for (int b = a + 1; b < tiles.Length; b++)
-                {
-                    int ba = box[a], bb = box[b], d = value[b] - value[a];
-                    if (ba == bb || d == 0) continue;
-                    sums[ba] += d; sums[bb] -= d; box[a] = bb; box[b] = ba;
-                    List<string[]> rest = Search(tiles, box, value, sums, target, depth - 1);
-                    sums[ba] -= d; sums[bb] += d; box[a] = ba; box[b] = bb;
-                    if (rest != null) return rest.Prepend(new[] { tiles[a], tiles[b] }).ToList();
-                }
-            return null;
+            string[] boxes = tiles.Select(Box).Distinct().ToArray();
+            int[] box = tiles.Select(t => System.Array.IndexOf(boxes, Box(t))).ToArray();
+            return FewestSwaps(tiles, box, tiles.Select(Value).ToArray(), Asked(), 5);
         }
 
         [Fact]
