@@ -83,6 +83,15 @@ namespace Play
             return cam;
         }
 
+        /// <summary>A white fade: an inactive, transparent sprite.</summary>
+        static SpriteRenderer WhiteFade(string name)
+        {
+            SpriteRenderer fade = Add<SpriteRenderer>(name);
+            fade.color = new Color(1, 1, 1, 0);
+            fade.gameObject.SetActive(false);
+            return fade;
+        }
+
         /// <summary>A LifeHUD with its lives.</summary>
         static EduUtils.GameUtil.LifeHUD Lives()
         {

@@ -25,9 +25,7 @@ namespace Play
                 game.effectPos[i] = Obj("effectPos" + i, null, lightX[i], -2);
             }
             game.effect = Effect("effect");
-            game.whiteFade = Add<SpriteRenderer>("whiteFade");
-            game.whiteFade.color = new Color(1, 1, 1, 0);
-            game.whiteFade.gameObject.SetActive(false);
+            game.whiteFade = WhiteFade("whiteFade");
             game.bg = Clip("bg", 60);
             game.goodFX = Clip("goodFX");
             game.clickFX = Clip("clickFX");

@@ -19,9 +19,7 @@ namespace Play
             for (int i = 0; i < 2; i++) game.askedNumber[i] = Seq("asked" + i, 10, null, -0.5f + i, 4).gameObject;
             game.dificulty = new[] { new NumberRange { min = 12, max = 16 }, new NumberRange { min = 14, max = 20 }, new NumberRange { min = 16, max = 24 } };
             game.effect = Effect("effect");
-            game.whiteFade = Add<SpriteRenderer>("whiteFade");
-            game.whiteFade.color = new Color(1, 1, 1, 0);
-            game.whiteFade.gameObject.SetActive(false);
+            game.whiteFade = WhiteFade("whiteFade");
             game.bg = Clip("bg", 60);
             game.goodFX = Clip("goodFX");
             game.clickFX = Clip("clickFX");

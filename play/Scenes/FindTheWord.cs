@@ -38,9 +38,7 @@ namespace Play
                 game.words[i] = label;
                 game.allBif[i] = Obj("bif" + i, null, 8, 3 - 2 * i);
             }
-            game.white = Add<SpriteRenderer>("white");
-            game.white.color = new Color(1, 1, 1, 0);
-            game.white.gameObject.SetActive(false);
+            game.white = WhiteFade("white");
             game.lifeHUD = Lives();
             game.bg = Clip("bg", 60);
             game.goodFX = Clip("goodFX");

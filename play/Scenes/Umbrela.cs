@@ -35,9 +35,7 @@ namespace Play
             game.bifTotal2 = buttons[1];
             game.bifTotal3 = buttons[2];
             game.bifTotal4 = buttons[3];
-            game.white = Add<SpriteRenderer>("white");
-            game.white.color = new Color(1, 1, 1, 0);
-            game.white.gameObject.SetActive(false);
+            game.white = WhiteFade("white");
             game.effect = Effect("effect");
             game.lifeHUD = Lives();
             game.bg = Clip("bg", 60);
