@@ -44,6 +44,8 @@ public class LiftableWood : MonoBehaviour
 			sManager.Play (putFXClip);
 			GameObject tmp = Instantiate(this.BaloonPrefab);
 			tmp.transform.position = mousePos;
+			// Kept under the level, so the balloons go with it when the level is destroyed.
+			tmp.transform.parent = this.transform.parent;
 			tmp.GetComponent<HingeJoint2D>().connectedBody = this.body;
 			// Hinge anchor in the wood's local space puts the joint exactly where the player
 			// clicked.

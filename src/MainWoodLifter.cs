@@ -62,6 +62,8 @@ public class MainWoodLifter : MainGameScript
 			this.mainBubble.TriggerEntered -= new ColliderEventSystem.ColliderDelegate(this.mainBubbleTriggerEnter);
 			this.currentCloud.TweenEventGameObject -= new TweenCallbackHelper.TweenCallbackDelegate<GameObject>(levelDone);
 			GameObject.Destroy (this.currentLevel);
+			// The balloons are destroyed with the old level, so the count starts from zero.
+			countTheBaloons = 0;
 		}
 
 		// Past the last level the game ends as won.
@@ -93,8 +95,6 @@ public class MainWoodLifter : MainGameScript
 	private void levelDone(GameObject argumeny)
 	{
 		this.currentLevelIndex++;
-		// The balloons were destroyed with the old level, so the count starts from zero.
-		countTheBaloons = 0;
 		this.activateLevel();
 	}
 
