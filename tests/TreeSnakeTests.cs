@@ -35,8 +35,8 @@ namespace Tests
         }
 
         /// <summary>Steps the head, one cell a move, greedily to the target cell (no turning
-        /// back, free cells only); returns the cells it walked.</summary>
-        static int Go(int[] target)
+        /// back, free cells only) until it gets there or crashes.</summary>
+        static void Go(int[] target)
         {
             Transform t = Find("head").transform;
             int turn = (int)Math.Round(t.eulerAngles.z) % 360;
@@ -60,7 +60,6 @@ namespace Tests
                 head = Cell("head");
                 if (Over()) break;
             }
-            return moves;
         }
 
         [Fact]

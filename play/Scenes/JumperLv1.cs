@@ -25,7 +25,6 @@ namespace Play
             Camera cam = MainCamera();
             cam.gameObject.AddComponent<JumpCam>().character = capra;
             GameObject close = Obj("closeBtn", cam.gameObject, 8, 4);
-            close.transform.localPosition = new Vector3(8, 4, 10);
             close.AddComponent<BoxCollider2D>();
             close.AddComponent<GameCloseButton>();
             for (int i = 0; i < 4; i++)
