@@ -16,8 +16,7 @@ namespace Play
         public static void Start(string game, int seed)
         {
             Engine.Reset(seed);
-            Scenes.Build(game);
-            Engine.Load(game);
+            Engine.Load(Scenes.Build(game));
         }
 
         /// <summary>Carries out one command line; returns the line to print, or null.</summary>

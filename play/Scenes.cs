@@ -6,12 +6,13 @@ using UnityEngine;
 namespace Play
 {
     /// <summary>The scenes, built in code: one static method a game or character, named as its
-    /// script's class (in Scenes/). Helpers make the objects the scripts look up.</summary>
+    /// script's class (in Scenes/); one that returns a string names its scene so. Helpers make the
+    /// objects the scripts look up.</summary>
     public static partial class Scenes
     {
         static MethodInfo[] Builders
         {
-            get { return typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static).Where(m => m.GetParameters().Length == 0 && m.ReturnType == typeof(void)).ToArray(); }
+            get { return typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static).Where(m => m.GetParameters().Length == 0 && (m.ReturnType == typeof(void) || m.ReturnType == typeof(string))).ToArray(); }
         }
 
         public static string[] Names
@@ -24,9 +25,10 @@ namespace Play
             return Builders.Any(m => m.Name == game);
         }
 
-        public static void Build(string game)
+        /// <summary>Builds the game's scene; returns the scene's name.</summary>
+        public static string Build(string game)
         {
-            Builders.First(m => m.Name == game).Invoke(null, null);
+            return (string)Builders.First(m => m.Name == game).Invoke(null, null) ?? game;
         }
 
         /// <summary>A new object, under parent when one is given, at a local position.</summary>

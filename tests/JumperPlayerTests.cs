@@ -4,7 +4,7 @@ using static Tests.Game;
 
 namespace Tests
 {
-    /// <summary>The goat's scene is JumperLv1: its ninth character is the lesson digit.</summary>
+    /// <summary>The goat: its scene is JumperLv1, whose ninth character is the lesson digit.</summary>
     public class JumperPlayerTests
     {
         static float X()
@@ -23,7 +23,7 @@ namespace Tests
         [Fact]
         public void JumpingFromPlatformToPlatformReachesTheLastAndWins()
         {
-            Start("JumperLv1");
+            Start("JumperPlayer");
             Jump();
             for (int i = 1; i <= 3; i++)
             {
@@ -46,14 +46,14 @@ namespace Tests
         [Fact]
         public void MissingThePlatformsOrLandingBackOnTheGroundLoses()
         {
-            Start("JumperLv1");
+            Start("JumperPlayer");
             Jump();
             Do("wait 2.4");
             Assert.False(Logged("die(0): game lost"));
             Do("wait 0.4");
             Assert.True(Find("capra").transform.position.y < -12);
             Assert.True(Logged("die(0): game lost"));
-            Start("JumperLv1");
+            Start("JumperPlayer");
             Jump();
             Do("wait 1.6", "collide capra box");
             Assert.True(Logged("End game bad!"));
@@ -64,13 +64,13 @@ namespace Tests
         [Fact]
         public void TheCloseButtonLogsTheLessonInsteadOfJumpingAndABulletKills()
         {
-            Start("JumperLv1");
+            Start("JumperPlayer");
             Do("wait 0.02", "collide capra box", "click closeBtn");
             Assert.Equal(1, Count("Telling capitol to jump to lesson:2"));
             Assert.Equal("down", Get<Animator>("capra").state);
             Do("mouse 0 -4", "click capra");
             Assert.Equal("jump", Get<Animator>("capra").state);
-            Start("JumperLv1");
+            Start("JumperPlayer");
             Do("wait 0.02", "collide capra box", "wait 6.5", "trigger bullet(Clone) box");
             Assert.False(Logged("die(0): game lost"));
             Do("trigger bullet(Clone) capra");

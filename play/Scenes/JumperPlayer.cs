@@ -6,10 +6,11 @@ namespace Play
 {
     public static partial class Scenes
     {
-        /// <summary>The goat climbs (JumperPlayer, with Platform, JumpCam and CapraShooter). Named
-        /// so that its ninth character is the lesson's digit, as JumperPlayer reads the scene
-        /// name. "box" is the ground; platform1 stands, platform2 moves, platform3 is the last.</summary>
-        public static void JumperLv1()
+        /// <summary>The goat climbs (JumperPlayer, with Platform, JumpCam and CapraShooter). The
+        /// scene is JumperLv1: its ninth character is the lesson's digit, as JumperPlayer reads the
+        /// scene name. "box" is the ground; platform1 stands, platform2 moves, platform3 is the
+        /// last.</summary>
+        public static string JumperPlayer()
         {
             GameObject capra = Obj("capra");
             capra.AddComponent<Rigidbody2D>();
@@ -45,6 +46,7 @@ namespace Play
             GameObject bullet = Prefab("bullet");
             bullet.AddComponent<BoxCollider2D>().isTrigger = true;
             shooter.BulletPrefab = bullet.AddComponent<ColliderEventSystem>();
+            return "JumperLv1";
         }
     }
 }
