@@ -56,12 +56,12 @@ namespace Tests
         {
             Start("BalloonPoff");
             Vector3 start = Find("spine (2)").transform.position;
-            Engine.Click(Find("spine (2)"));   // a name with spaces: no command reaches it
+            Do("click spine (2)");
             Do("wait 0.44");
             Assert.True(Vector3.Distance(Find("targetPoint2").transform.position, Find("spine (2)").transform.position) < 0.1f);
             Do("wait 0.1");
             Assert.Equal(start, Find("spine (2)").transform.position);
-            Engine.Click(Find("spine (4)"));
+            Do("click spine (4)");
             Do("wait 0.44");
             Assert.True(Vector3.Distance(Find("targetPoint4").transform.position, Find("spine (4)").transform.position) < 0.1f);
             Do("wait 14.5");
