@@ -10,7 +10,7 @@ namespace DG.Tweening
     public enum Ease { Linear, InBack, OutQuad }
     public enum RotateMode { Fast, FastBeyond360 }
     public enum PathType { Linear }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathMode { TopDown2D }
 
     public static class DOTween
     {
@@ -49,14 +49,14 @@ namespace DG.Tweening
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
         }
 
-        internal static int KillWhere(Predicate<Tween> match, bool complete)
+        internal static int KillWhere(Predicate<Tween> match)
         {
             int n = 0;
             foreach (Tween t in Tweens.ToArray())
             {
                 if (!t.active || !match(t)) continue;
                 n++;
-                if (complete) t.Complete(); else t.active = false;
+                t.active = false;
             }
             tweens.RemoveAll(t => !t.active);
             return n;
@@ -64,13 +64,13 @@ namespace DG.Tweening
 
         /// <summary>Kills the tweens whose id equals idOrTarget (object.Equals) or whose target is it;
         /// returns how many.</summary>
-        public static int Kill(object idOrTarget, bool complete = false)
+        public static int Kill(object idOrTarget)
         {
             if (idOrTarget == null) return 0;
-            return KillWhere(t => Equals(t.id, idOrTarget) || ReferenceEquals(t.target, idOrTarget), complete);
+            return KillWhere(t => Equals(t.id, idOrTarget) || ReferenceEquals(t.target, idOrTarget));
         }
 
-        public static int KillAll(bool complete = false) => KillWhere(t => true, complete);
+        public static int KillAll() => KillWhere(t => true);
     }
 }
 

@@ -96,8 +96,8 @@ namespace DG.Tweening
         }
 
         /// <summary>Moves the position along straight segments from the start position through each
-        /// waypoint in order, at constant speed. Every path is linear; the mode changes nothing.</summary>
-        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D)
+        /// waypoint in order, at constant speed.</summary>
+        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode)
         {
             Vector3[] pts = null;
             float[] dist = null;
@@ -132,11 +132,11 @@ namespace DG.Tweening
             });
         }
 
-        /// <summary>Kills the tweens whose target is this component, without completing them unless
-        /// asked; returns how many.</summary>
-        public static int DOKill(this Component target, bool complete = false)
+        /// <summary>Kills the tweens whose target is this component, without completing them;
+        /// returns how many.</summary>
+        public static int DOKill(this Component target)
         {
-            return DOTween.KillWhere(t => ReferenceEquals(t.target, target), complete);
+            return DOTween.KillWhere(t => ReferenceEquals(t.target, target));
         }
 
         /// <summary>Holds the tweens whose target is this component; returns how many were playing.</summary>

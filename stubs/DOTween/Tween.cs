@@ -49,16 +49,6 @@ namespace DG.Tweening
             onComplete?.Invoke();
         }
 
-        /// <summary>Jumps to the end value and runs OnComplete (Kill with complete = true).</summary>
-        internal void Complete()
-        {
-            active = false;
-            if (TargetDestroyed) return;
-            if (!started) { started = true; startup(); }
-            apply(1f);
-            onComplete?.Invoke();
-        }
-
         internal static float Evaluate(Ease ease, float t)
         {
             switch (ease)

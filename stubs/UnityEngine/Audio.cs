@@ -5,18 +5,11 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int frequency { get; private set; }
-        public int channels { get; private set; }
-
-        public float length
-        {
-            get { return frequency == 0 ? 0 : (float)samples / frequency; }
-        }
+        public float length { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
         }
     }
 
@@ -64,39 +57,17 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         [SerializeField] float m_Duration = 1f;
-        [SerializeField] bool m_PlayOnAwake = true;
         float startedAt = -1f;
 
-        public float duration
-        {
-            get { return m_Duration; }
-            set { m_Duration = value; }
-        }
-
-        public bool playOnAwake
-        {
-            get { return m_PlayOnAwake; }
-            set { m_PlayOnAwake = value; }
-        }
-
+        /// <summary>Plays on awake.</summary>
         void Awake()
         {
-            if (m_PlayOnAwake) Play();
+            Play();
         }
 
         public void Play()
         {
             startedAt = Time.time;
-        }
-
-        public void Stop()
-        {
-            startedAt = -1f;
-        }
-
-        public bool isPlaying
-        {
-            get { return IsAlive(); }
         }
 
         public bool IsAlive()

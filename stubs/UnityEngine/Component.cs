@@ -1,6 +1,5 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour, written for this project:
 // Invoke, InvokeRepeating, CancelInvoke and coroutines run from the engine's frame loop.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -32,19 +31,9 @@ namespace UnityEngine
             return gameObjectValue.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObjectValue.GetComponent(type);
-        }
-
         public T GetComponentInChildren<T>()
         {
             return gameObjectValue.GetComponentInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return gameObjectValue.GetComponentsInChildren<T>();
         }
     }
 
@@ -56,11 +45,6 @@ namespace UnityEngine
         {
             get { return m_Enabled; }
             set { m_Enabled = value; }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && gameObject.activeInHierarchy; }
         }
     }
 
@@ -89,11 +73,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

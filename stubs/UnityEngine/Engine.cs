@@ -23,7 +23,7 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> toDestroy = new List<Object>();
         static readonly List<KeyValuePair<GameObject, string[]>> mouseMessages = new List<KeyValuePair<GameObject, string[]>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static bool loading;
@@ -115,12 +115,8 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines();
             Broadcast("LateUpdate");
-            foreach (var pending in toDestroy.ToArray())
-            {
-                if (pending.Value > Time.time + Epsilon) continue;
-                toDestroy.Remove(pending);
-                DestroyNow(pending.Key);
-            }
+            foreach (Object pending in toDestroy.ToArray()) DestroyNow(pending);
+            toDestroy.Clear();
             ClearInput();
         }
 
@@ -279,9 +275,9 @@ namespace UnityEngine
 
         // ---- Destroy ----
 
-        internal static void ScheduleDestroy(Object obj, float at)
+        internal static void ScheduleDestroy(Object obj)
         {
-            toDestroy.Add(new KeyValuePair<Object, float>(obj, at));
+            toDestroy.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -417,10 +413,9 @@ namespace UnityEngine
         public static void Click(GameObject go)
         {
             MoveMouse(go.transform.position);
-            Input.buttonDown[0] = Input.buttonHeld[0] = true;
+            Input.buttonDown[0] = true;
             mouseMessages.Add(new KeyValuePair<GameObject, string[]>(go, new[] { "OnMouseDown" }));
             Frame();
-            Input.buttonHeld[0] = false;
             Input.buttonUp[0] = true;
             mouseMessages.Add(new KeyValuePair<GameObject, string[]>(go, new[] { "OnMouseUp", "OnMouseUpAsButton" }));
             Frame();
@@ -464,8 +459,8 @@ namespace UnityEngine
                 body.velocity = Vector2.zero;
                 body.resting = true;
             }
-            Send(a, "OnCollisionEnter2D", new Collision2D { collider = cb, otherCollider = ca });
-            Send(b, "OnCollisionEnter2D", new Collision2D { collider = ca, otherCollider = cb });
+            Send(a, "OnCollisionEnter2D", new Collision2D { collider = cb });
+            Send(b, "OnCollisionEnter2D", new Collision2D { collider = ca });
         }
     }
 }

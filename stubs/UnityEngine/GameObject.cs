@@ -130,10 +130,5 @@ namespace UnityEngine
         {
             return Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-
-        public void SendMessage(string methodName)
-        {
-            Engine.Send(this, methodName, null);
-        }
     }
 }

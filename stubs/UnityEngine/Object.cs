@@ -62,13 +62,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
             if (IsNull(obj)) return;
-            Engine.ScheduleDestroy(obj, Time.time + t);
+            Engine.ScheduleDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj)

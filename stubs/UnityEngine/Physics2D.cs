@@ -23,11 +23,6 @@ namespace UnityEngine
             set { m_Offset = value; }
         }
 
-        public Rigidbody2D attachedRigidbody
-        {
-            get { return GetComponent<Rigidbody2D>(); }
-        }
-
         internal virtual Vector2 LocalSize
         {
             get { return Vector2.one; }
@@ -69,41 +64,18 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A unit box: no scene gives the polygon's points.</summary>
     public class PolygonCollider2D : Collider2D
     {
-        [SerializeField] Vector2[] m_Points = new Vector2[0];
-
-        public Vector2[] points
-        {
-            get { return m_Points; }
-            set { m_Points = value; }
-        }
-
-        internal override Vector2 LocalSize
-        {
-            get
-            {
-                if (m_Points.Length == 0) return Vector2.one;
-                float w = m_Points.Max(p => p.x) - m_Points.Min(p => p.x);
-                float h = m_Points.Max(p => p.y) - m_Points.Min(p => p.y);
-                return new Vector2(w, h);
-            }
-        }
     }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
 
         public GameObject gameObject
         {
             get { return collider.gameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return collider.transform; }
         }
     }
 
@@ -149,11 +121,6 @@ namespace UnityEngine
             set { transform.eulerAngles = new Vector3(0, 0, value); }
         }
 
-        public Vector2 position
-        {
-            get { return transform.position; }
-        }
-
         /// <summary>Adds force / mass x fixedDeltaTime to the velocity; a kinematic body takes no
         /// force.</summary>
         public void AddForce(Vector2 force)
@@ -196,12 +163,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
     }
 
     public static class Physics2D
@@ -218,7 +179,7 @@ namespace UnityEngine
                 {
                     Bounds b = c.bounds;
                     if (c.enabled && origin.x >= b.min.x && origin.x <= b.max.x && origin.y >= b.min.y && origin.y <= b.max.y)
-                        return new RaycastHit2D { collider = c, point = origin };
+                        return new RaycastHit2D { collider = c };
                 }
             }
             return new RaycastHit2D();

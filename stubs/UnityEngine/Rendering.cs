@@ -21,12 +21,6 @@ namespace UnityEngine
             }
         }
 
-        public float orthographicSize
-        {
-            get { return m_OrthographicSize; }
-            set { m_OrthographicSize = value; }
-        }
-
         public Rect rect
         {
             get { return m_Rect; }

@@ -52,17 +52,14 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
-        internal static readonly bool[] buttonHeld = new bool[3], buttonDown = new bool[3], buttonUp = new bool[3];
+        internal static readonly bool[] buttonDown = new bool[3], buttonUp = new bool[3];
 
         public static Vector3 mousePosition { get; internal set; }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(string name) { return held.Contains(KeyByName(name)); }
         public static bool GetKeyDown(string name) { return down.Contains(KeyByName(name)); }
-        public static bool GetKeyUp(string name) { return up.Contains(KeyByName(name)); }
-        public static bool GetMouseButton(int button) { return buttonHeld[button]; }
         public static bool GetMouseButtonDown(int button) { return buttonDown[button]; }
         public static bool GetMouseButtonUp(int button) { return buttonUp[button]; }
 
@@ -97,11 +94,6 @@ namespace UnityEngine
         public static void LogWarning(object message)
         {
             Engine.Print("Warning: " + message);
-        }
-
-        public static void LogError(object message)
-        {
-            Engine.Print("Error: " + message);
         }
     }
 

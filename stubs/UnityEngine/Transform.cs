@@ -67,15 +67,11 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentValue; }
-            set { SetParent(value, true); }
+            set { SetParent(value); }
         }
 
+        /// <summary>Keeps the world position, rotation and scale.</summary>
         public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
-        }
-
-        public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 pos = position;
             Quaternion rot = rotation;
@@ -83,13 +79,10 @@ namespace UnityEngine
             if (parentValue != null) parentValue.children.Remove(this);
             parentValue = newParent;
             if (newParent != null) newParent.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-                Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
-                m_LocalScale = new Vector3(Divide(scale.x, ps.x), Divide(scale.y, ps.y), Divide(scale.z, ps.z));
-            }
+            position = pos;
+            rotation = rot;
+            Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
+            m_LocalScale = new Vector3(Divide(scale.x, ps.x), Divide(scale.y, ps.y), Divide(scale.z, ps.z));
             if (newParent != null && gameObject.activeInHierarchy) Engine.AwakeTree(gameObject);
         }
 
@@ -108,11 +101,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return children[index];
-        }
-
-        public Transform Find(string childName)
-        {
-            return children.Find(c => c.name == childName);
         }
 
         public IEnumerator GetEnumerator()

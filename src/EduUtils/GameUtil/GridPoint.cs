@@ -50,10 +50,5 @@ namespace EduUtils.GameUtil
         {
             return x * 31 + y;
         }
-
-        public override string ToString()
-        {
-            return "(" + x + "," + y + ")";
-        }
     }
 }

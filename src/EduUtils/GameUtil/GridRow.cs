@@ -10,10 +10,6 @@ namespace EduUtils.GameUtil
     [Serializable]
     public class GridRow : MultiDimensionalArray<GameObject>
     {
-        public GridRow() : base(0)
-        {
-        }
-
         public GridRow(int size) : base(size)
         {
         }

@@ -10,10 +10,6 @@ namespace EduUtils.GameUtil
     [Serializable]
     public class MultiDimensionalSpriteArray : MultiDimensionalArray<ObjectSequence>
     {
-        public MultiDimensionalSpriteArray() : base(0)
-        {
-        }
-
         public MultiDimensionalSpriteArray(int size) : base(size)
         {
         }
