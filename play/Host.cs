@@ -1,14 +1,14 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using EduUtils.Visual;
 using UnityEngine;
 
 namespace Play
 {
-    /// <summary>Unity's part at run time: starts a game's scene and carries out the commands of
-    /// ../shared/GUIDE.md (wait, click, mouse, press, trigger, stay, exit, collide, send,
-    /// show).</summary>
+    /// <summary>Unity's part at run time: starts a game's scene and carries out the commands that
+    /// README lists (wait, click, mouse, press, trigger, stay, exit, collide, send, show).</summary>
     public static class Host
     {
         public const string Commands = "wait S, click NAME, mouse X Y, press KEY, trigger A B, stay A B, exit A B, collide A B, send NAME METHOD, show NAME";
@@ -22,11 +22,11 @@ namespace Play
         /// <summary>Carries out one command line; returns the line to print, or null.</summary>
         public static string Execute(string line)
         {
-            string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries).TakeWhile(x => !x.StartsWith("#")).ToArray();
+            // A name with spaces is written in double quotes: trigger "spine (1)" "Baloon(Clone)".
+            string[] w = Regex.Matches(line, "\"[^\"]*\"|[^\\s\"]+").Select(m => m.Value).TakeWhile(x => !x.StartsWith("#")).Select(x => x.Trim('"')).ToArray();
             if (w.Length == 0) return null;
             string[] known = { "wait", "click", "mouse", "press", "trigger", "stay", "exit", "collide", "send", "show" };
             if (!known.Contains(w[0])) return "unknown command '" + w[0] + "'; known: " + Commands;
-            if ((w[0] == "click" || w[0] == "show") && w.Length > 2) w = new[] { w[0], string.Join(" ", w.Skip(1)) }; // names with spaces ("bifa rosie (1)")
             int args = w[0] == "wait" || w[0] == "click" || w[0] == "press" || w[0] == "show" ? 1 : 2;
             if (w.Length != args + 1) return "usage: " + Commands;
             try
@@ -55,7 +55,7 @@ namespace Play
                         Engine.Collide(Find(w[1], true), Find(w[2], true));
                         return null;
                     case "send":
-                        return Engine.Send(Find(w[1], true), w[2], null) ? null : "no behaviour of " + w[1] + " has " + w[2];
+                        return Engine.Send(Find(w[1], true), w[2]) ? null : "no behaviour of " + w[1] + " has " + w[2];
                     case "show":
                         return Show(Find(w[1], false));
                 }

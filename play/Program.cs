@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace Play
 {
@@ -15,7 +16,7 @@ namespace Play
             }
             Host.Start(args[0], args.Length > 1 ? int.Parse(args[1]) : 0);
             string line;
-            while ((line = Console.ReadLine()) != null)
+            while (!Engine.Ended && (line = Console.ReadLine()) != null)
             {
                 string message = Host.Execute(line);
                 if (message != null) Console.WriteLine(message);

@@ -94,10 +94,13 @@ namespace Play
             return fade;
         }
 
-        /// <summary>A LifeHUD with its lives.</summary>
+        /// <summary>A LifeHUD with one child a life, life-0 to life-2: a lost life's child is
+        /// hidden.</summary>
         static EduUtils.GameUtil.LifeHUD Lives()
         {
-            return Add<EduUtils.GameUtil.LifeHUD>("lifeHUD");
+            EduUtils.GameUtil.LifeHUD hud = Add<EduUtils.GameUtil.LifeHUD>("lifeHUD");
+            for (int i = 0; i < hud.lifes; i++) Obj("life-" + i, hud.gameObject, i, 0);
+            return hud;
         }
 
         /// <summary>An effect prefab: a ParticleSystem that cleans itself up.</summary>

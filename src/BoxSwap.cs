@@ -8,6 +8,7 @@ using EduUtils.Sound;
 using EduUtils.Visual;
 using EduUtils.Events;
 using EduUtils.Interface;
+using DG.Tweening.Core;
 
 /// <summary>
 /// Runs the box-swap round loop: deals numbered boxes into groups, lets the player swap one box

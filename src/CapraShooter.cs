@@ -1,6 +1,7 @@
 using UnityEngine;
 using EduUtils.Interface;
 using DG.Tweening;
+using DG.Tweening.Core;
 using EduUtils.GameUtil;
 using EduUtils.GameUtil.RandomizerRules;
 using EduUtils.Events;

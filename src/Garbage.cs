@@ -282,9 +282,9 @@ public class Garbage : MainGameScript
 
     void Update()
     {
-         // Uses an exact match, so the win fires on the frame the count reaches 15. CancelInvoke
-         // stops both spawn timers first.
-         if (counter == 15 && !isEnd)
+         // The win fires on the frame the count reaches 15 or more (one blast can take two
+         // pieces). CancelInvoke stops both spawn timers first.
+         if (counter >= 15 && !isEnd)
          {
             Debug.Log("endGameGood");
             CancelInvoke();

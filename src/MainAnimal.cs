@@ -33,7 +33,7 @@ public class MainAnimal : EduUtils.Interface.MainGameScript
     Randomizer secondNr = new Randomizer(0, 9);
     int sz1, sz2;
     
-    bool canClick = true;
+    bool canClick = false;
 
     /// <summary>
     /// Six landing slots per box, three across and two rows down, one per correct sort; szam1 and

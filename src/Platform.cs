@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using DG.Tweening.Core;
 
 /// <summary>
 /// A moving platform ping-pongs between minPosition and maxPosition, taking speed seconds for each

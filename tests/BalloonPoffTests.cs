@@ -23,7 +23,7 @@ namespace Tests
             Start("BalloonPoff");
             for (int pop = 1; pop <= 30; pop++)
             {
-                Do("wait 2", "trigger spine balloons(Clone)");
+                Do("wait 2", "trigger " + (pop % 5 == 0 ? "spine" : "\"spine (" + pop % 5 + ")\"") + " balloons(Clone)");
                 if (pop == 10 || pop == 20)
                 {
                     string bad = pop == 10 ? "bad1" : "bad2";
@@ -42,12 +42,6 @@ namespace Tests
             Assert.Equal(1f, Find("bar").transform.localScale.x, 3);
             Assert.Equal("bad3", Owl());
             Assert.True(Logged("die(1): game won"));
-            Do("send owl stopThere");
-            Assert.False(Get<Animator>("owl").enabled);
-            Do("wait 20");
-            Assert.Equal(0, Balloons());
-            Do("click spine", "wait 0.5");
-            Assert.Equal(0, Count("launched"));
             NoErrors();
         }
 
@@ -56,12 +50,12 @@ namespace Tests
         {
             Start("BalloonPoff");
             Vector3 start = Find("spine (2)").transform.position;
-            Do("click spine (2)");
+            Do("click \"spine (2)\"");
             Do("wait 0.44");
             Assert.True(Vector3.Distance(Find("targetPoint2").transform.position, Find("spine (2)").transform.position) < 0.1f);
             Do("wait 0.1");
             Assert.Equal(start, Find("spine (2)").transform.position);
-            Do("click spine (4)");
+            Do("click \"spine (4)\"");
             Do("wait 0.44");
             Assert.True(Vector3.Distance(Find("targetPoint4").transform.position, Find("spine (4)").transform.position) < 0.1f);
             Do("wait 14.5");

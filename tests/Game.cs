@@ -24,9 +24,10 @@ namespace Tests
             Engine.Load("Empty");
         }
 
+        /// <summary>Types the commands; as in play, none is typed after the game has ended.</summary>
         public static void Do(params string[] commands)
         {
-            foreach (string c in commands)
+            foreach (string c in commands.TakeWhile(c => !Engine.Ended))
             {
                 string message = Host.Execute(c);
                 Assert.True(message == null || c.StartsWith("show"), c + ": " + message);

@@ -34,12 +34,16 @@ namespace Tests
             Do("click " + Bomb());
             while (!Logged("die(1): game won") && Time.time < 100)
             {
-                GameObject litter = Shown("garbages(Clone)");
-                if (litter == null || litter.transform.position.y > 3.5f) { Do("wait 0.5"); continue; }
-                Drop(litter.transform.position);
-                Do("trigger boomEffect(Clone) " + litter.name, "wait 0.1");
+                // The last blast takes two pieces of litter at once, 16 in all.
+                int take = Count("szemet boom") == 14 ? 2 : 1;
+                GameObject[] litter = Engine.Objects.Where(g => g.name == "garbages(Clone)" && g.activeInHierarchy)
+                    .Select(g => g.GetComponent<EduUtils.Visual.ObjectSequence>().CurrentChild)
+                    .Where(l => l.transform.position.y <= 3.5f).GroupBy(l => l.name).Select(n => n.First()).Take(take).ToArray();
+                if (litter.Length < take) { Do("wait 0.5"); continue; }
+                Drop(litter[0].transform.position);
+                Do(litter.Select(l => "trigger boomEffect(Clone) " + l.name).Append("wait 0.1").ToArray());
             }
-            Assert.Equal(15, Count("szemet boom"));
+            Assert.Equal(16, Count("szemet boom"));
             Assert.Equal(0, Count("bad click"));
             Assert.True(Logged("die(1): game won"));
             NoErrors();

@@ -24,6 +24,10 @@ namespace Tests
         public void SixSortedNumbersThenSixAnimalsWin()
         {
             Start("MainAnimal");
+            // Input opens after the first second: a right box clicked before is not taken.
+            Do("wait 0.1");
+            Do("click " + (Index("digit2#1") % 2 == 0 ? "box2" : "box1"));
+            Assert.Equal(0, Count("ok"));
             SortSix(false);
             Assert.False(Find("lvl1").activeSelf);
             Assert.True(Find("lvl2").activeSelf);

@@ -1,4 +1,6 @@
 using System.Linq;
+using Play;
+using UnityEngine;
 using Xunit;
 using static Tests.Game;
 
@@ -65,6 +67,13 @@ namespace Tests
             Do("wait 1.4");
             Assert.Equal(2, Count("nem ok"));
             Assert.True(Logged("die(0): game lost"));
+            // The game has ended: no more frames run and a right bucket is not taken.
+            float end = Time.time;
+            int right = Buckets.First(b => Number(b) == Missing() && Suits(b));
+            Host.Execute("wait 0.6");
+            Host.Execute("click bucket" + right);
+            Assert.Equal(end, Time.time);
+            Assert.Equal(0, Count("ok"));
             NoErrors();
         }
     }

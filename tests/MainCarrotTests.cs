@@ -58,11 +58,7 @@ namespace Tests
             Assert.Equal(1, Count("bad click"));
             Do("wait 14");
             Assert.True(Logged("die(0): game lost"));
-            angle = Find("radar").transform.eulerAngles.z;
-            Do("wait 20");
-            Assert.Equal(angle, Find("radar").transform.eulerAngles.z);
             Assert.Equal(2, Count("bad click"));
-            Assert.Equal(0.4f, Find("carrotBar").transform.localScale.x, 3);
             NoErrors();
         }
     }

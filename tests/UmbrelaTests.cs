@@ -42,7 +42,7 @@ namespace Tests
                 for (int row = 0; row < 4; row++)
                 {
                     Set(row, results[row]);
-                    Do("click " + Buttons[row]);
+                    Do("click \"" + Buttons[row] + "\"");
                     Assert.False(Find(Buttons[row]).activeSelf);
                 }
                 Do("wait 2.4");
@@ -62,15 +62,15 @@ namespace Tests
             Do("wait 0.1");
             int[] results = Results();
             Set(0, results[0]);
-            Do("click bifa rosie", "click up0");
+            Do("click \"bifa rosie\"", "click up0");
             Assert.Equal(results[0] / 10, (int)Index("total0"));
             // Row 1's answer on row 2's button is wrong; once judged, that button waits for a new digit.
             Set(1, results[0]);
-            Do("click bifa rosie (1)", "click bifa rosie (1)");
+            Do("click \"bifa rosie (1)\"", "click \"bifa rosie (1)\"");
             Assert.Equal(1, Count("nem ok"));
-            Do("click up2", "click down2", "click bifa rosie (1)");
+            Do("click up2", "click down2", "click \"bifa rosie (1)\"");
             Set(3, (results[3] + 1) % 100);
-            Do("click bifa rosie (3)");
+            Do("click \"bifa rosie (3)\"");
             Assert.Equal(3, Count("nem ok"));
             Assert.Equal(2, Count("bad click"));
             Assert.True(Logged("die(0): game lost"));

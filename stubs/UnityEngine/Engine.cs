@@ -27,6 +27,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<GameObject, string[]>> mouseMessages = new List<KeyValuePair<GameObject, string[]>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static bool loading;
+        static bool quitting;
         static int frame;
         const float Epsilon = 1e-4f;
 
@@ -36,6 +37,9 @@ namespace UnityEngine
 
         /// <summary>Whether logged lines are also written to standard output.</summary>
         public static bool Echo = true;
+
+        /// <summary>Whether the game has quit: no frame, message or contact reaches its scene.</summary>
+        public static bool Ended { get; private set; }
 
         public static GameObject[] Objects
         {
@@ -66,6 +70,7 @@ namespace UnityEngine
             Output.Clear();
             Errors.Clear();
             frame = 0;
+            quitting = Ended = false;
             Time.time = 0;
             Random.InitState(seed);
             ClearInput();
@@ -100,15 +105,23 @@ namespace UnityEngine
 
         // ---- the frame loop ----
 
+        /// <summary>Application.Quit: the frame or host command that calls it runs to its end,
+        /// then the game ends.</summary>
+        internal static void Quit()
+        {
+            quitting = true;
+        }
+
         public static void Frame()
         {
+            if (Ended) return;
             frame++;
             Time.time = frame * 0.02f;
             RunStarts();
             Broadcast("FixedUpdate");
             foreach (Rigidbody2D body in Live<Rigidbody2D>(false)) body.Step(Time.fixedDeltaTime);
             foreach (var message in mouseMessages.ToArray())
-                foreach (string m in message.Value) Send(message.Key, m, null);
+                foreach (string m in message.Value) Deliver(message.Key, m, null);
             mouseMessages.Clear();
             RunStarts();
             Broadcast("Update");
@@ -118,6 +131,7 @@ namespace UnityEngine
             foreach (Object pending in toDestroy.ToArray()) DestroyNow(pending);
             toDestroy.Clear();
             ClearInput();
+            Ended = quitting;
         }
 
         /// <summary>Runs frames for the given seconds of game time.</summary>
@@ -189,9 +203,19 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>The host's call of the method on the object's behaviours, while the game has
+        /// not ended; true when one of them has it.</summary>
+        public static bool Send(GameObject go, string method)
+        {
+            if (Ended) return false;
+            bool found = Deliver(go, method, null);
+            Ended = quitting;
+            return found;
+        }
+
         /// <summary>Calls the method on the active object's enabled behaviours; true when one of
         /// them has it.</summary>
-        public static bool Send(GameObject go, string method, object argument)
+        static bool Deliver(GameObject go, string method, object argument)
         {
             if (go == null || !go.activeInHierarchy) return false;
             bool found = false;
@@ -442,9 +466,10 @@ namespace UnityEngine
         public static void Trigger(GameObject a, GameObject b, string message)
         {
             Collider2D ca = ColliderOf(a), cb = ColliderOf(b);
-            if ((ca != null && !ca.enabled) || (cb != null && !cb.enabled)) return;
-            Send(a, message, cb);
-            Send(b, message, ca);
+            if (Ended || (ca != null && !ca.enabled) || (cb != null && !cb.enabled)) return;
+            Deliver(a, message, cb);
+            Deliver(b, message, ca);
+            Ended = quitting;
         }
 
         /// <summary>Sends OnCollisionEnter2D to both objects; a's body comes to rest until a force
@@ -452,15 +477,16 @@ namespace UnityEngine
         public static void Collide(GameObject a, GameObject b)
         {
             Collider2D ca = ColliderOf(a), cb = ColliderOf(b);
-            if ((ca != null && !ca.enabled) || (cb != null && !cb.enabled)) return;
+            if (Ended || (ca != null && !ca.enabled) || (cb != null && !cb.enabled)) return;
             Rigidbody2D body = a.GetComponent<Rigidbody2D>();
             if (body != null)
             {
                 body.velocity = Vector2.zero;
                 body.resting = true;
             }
-            Send(a, "OnCollisionEnter2D", new Collision2D { collider = cb });
-            Send(b, "OnCollisionEnter2D", new Collision2D { collider = ca });
+            Deliver(a, "OnCollisionEnter2D", new Collision2D { collider = cb });
+            Deliver(b, "OnCollisionEnter2D", new Collision2D { collider = ca });
+            Ended = quitting;
         }
     }
 }

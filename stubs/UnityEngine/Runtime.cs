@@ -82,6 +82,12 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName { get; internal set; }
+
+        /// <summary>Leaves the game: the frame that calls it is the last one.</summary>
+        public static void Quit()
+        {
+            Engine.Quit();
+        }
     }
 
     public static class Debug
