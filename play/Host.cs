@@ -25,10 +25,9 @@ namespace Play
             // A name with spaces is written in double quotes: trigger "spine (1)" "Baloon(Clone)".
             string[] w = Regex.Matches(line, "\"[^\"]*\"|[^\\s\"]+").Select(m => m.Value).TakeWhile(x => !x.StartsWith("#")).Select(x => x.Trim('"')).ToArray();
             if (w.Length == 0) return null;
-            string[] known = { "wait", "click", "mouse", "press", "trigger", "stay", "exit", "collide", "send", "show" };
-            if (!known.Contains(w[0])) return "unknown command '" + w[0] + "'; known: " + Commands;
-            int args = w[0] == "wait" || w[0] == "click" || w[0] == "press" || w[0] == "show" ? 1 : 2;
-            if (w.Length != args + 1) return "usage: " + Commands;
+            string usage = Commands.Split(", ").FirstOrDefault(c => c.Split(' ')[0] == w[0]);
+            if (usage == null) return "unknown command '" + w[0] + "'; known: " + Commands;
+            if (w.Length != usage.Split(' ').Length) return "usage: " + usage;
             try
             {
                 switch (w[0])

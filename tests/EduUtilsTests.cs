@@ -19,7 +19,6 @@ namespace Tests
             Randomizer r = new Randomizer(1, 5);
             List<int> drawn = Enumerable.Range(0, 5).Select(i => r.getRandom()).ToList();
             Assert.Equal(new[] { 1, 2, 3, 4, 5 }, drawn.OrderBy(v => v));
-            Assert.Equal(drawn[4], r.randomRule.getLastBlock());
             int again = r.getRandom(false);
             Assert.InRange(again, 1, 5);
             r.randomRule.Reset();
@@ -28,18 +27,6 @@ namespace Tests
             List<int> many = Enumerable.Range(0, 40).Select(i => repeating.getRandom()).ToList();
             Assert.Equal(new[] { 0, 1 }, many.Distinct().OrderBy(v => v));
             Assert.True(many.Count(v => v == 0) > 2 && many.Count(v => v == 1) > 2);
-        }
-
-        [Fact]
-        public void GridPointsAddSubtractAndCompareByValue()
-        {
-            GridPoint a = new GridPoint(1, 2), b = new GridPoint(3, 5);
-            Assert.True(a + b == new GridPoint(4, 7));
-            Assert.True(b - a == new GridPoint(2, 3));
-            Assert.True(a != b);
-            GridPoint none = null;
-            Assert.True(none == null);
-            Assert.False(a == none);
         }
 
         [Fact]

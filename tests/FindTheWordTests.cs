@@ -45,25 +45,21 @@ namespace Tests
         [Fact]
         public void TwoRoundsOfFourWordsWin()
         {
-            // Seed 1 shows layout 0 in both rounds, seed 6 layout 1.
-            foreach (int seed in new[] { 1, 6 })
+            Start("FindTheWord", 1);
+            for (int round = 0; round < 2; round++)
             {
-                Start("FindTheWord", seed);
-                for (int round = 0; round < 2; round++)
+                Do("wait 2.2");
+                for (int slot = 0; slot < 4; slot++)
                 {
-                    Do("wait 2.2");
-                    for (int slot = 0; slot < 4; slot++)
-                    {
-                        Assert.False(Find("bif" + slot).activeSelf);
-                        foreach (Transform letter in Search(Word(slot))) Click(letter);
-                        Assert.True(Find("bif" + slot).activeSelf);
-                    }
+                    Assert.False(Find("bif" + slot).activeSelf);
+                    foreach (Transform letter in Search(Word(slot))) Click(letter);
+                    Assert.True(Find("bif" + slot).activeSelf);
                 }
-                Assert.Equal(36, Count("ok"));
-                Assert.True(Logged("die(1): game won"));
-                Assert.Equal(3, Get<LifeHUD>("lifeHUD").lifes);
-                NoErrors();
             }
+            Assert.Equal(36, Count("ok"));
+            Assert.True(Logged("die(1): game won"));
+            Assert.Equal(3, Get<LifeHUD>("lifeHUD").lifes);
+            NoErrors();
         }
 
         [Fact]

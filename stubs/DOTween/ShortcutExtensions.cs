@@ -16,11 +16,7 @@ namespace DG.Tweening
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             Vector3 from = Vector3.zero;
-            return Make(target, duration, () => from = target.position, e =>
-            {
-                Vector3 v = Lerp(from, endValue, e);
-                target.position = snapping ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v;
-            });
+            return Make(target, duration, () => from = target.position, e => target.position = Lerp(from, endValue, e));
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)

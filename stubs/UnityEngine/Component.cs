@@ -62,12 +62,7 @@ namespace UnityEngine
 
         public void CancelInvoke()
         {
-            Engine.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.CancelInvokes(this, methodName);
+            Engine.CancelInvokes(this);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)

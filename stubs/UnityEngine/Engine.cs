@@ -27,7 +27,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<GameObject, string[]>> mouseMessages = new List<KeyValuePair<GameObject, string[]>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static bool loading;
-        static bool quitting;
+        internal static bool quitting;
         static int frame;
         const float Epsilon = 1e-4f;
 
@@ -104,13 +104,6 @@ namespace UnityEngine
         }
 
         // ---- the frame loop ----
-
-        /// <summary>Application.Quit: the frame or host command that calls it runs to its end,
-        /// then the game ends.</summary>
-        internal static void Quit()
-        {
-            quitting = true;
-        }
 
         public static void Frame()
         {
@@ -203,8 +196,7 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The host's call of the method on the object's behaviours, while the game has
-        /// not ended; true when one of them has it.</summary>
+        /// <summary>The host's call: Deliver, while the game has not ended.</summary>
         public static bool Send(GameObject go, string method)
         {
             if (Ended) return false;
@@ -231,9 +223,9 @@ namespace UnityEngine
             invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
+        internal static void CancelInvokes(MonoBehaviour owner)
         {
-            invocations.RemoveAll(i => i.owner == (Object)owner && (method == null || i.method == method));
+            invocations.RemoveAll(i => i.owner == (Object)owner);
         }
 
         static void RunInvokes()
@@ -276,7 +268,6 @@ namespace UnityEngine
             }
             if (!more)
             {
-                c.done = true;
                 coroutines.Remove(c);
                 return;
             }
@@ -414,7 +405,6 @@ namespace UnityEngine
         static void ClearInput()
         {
             Input.down.Clear();
-            Input.up.Clear();
             Array.Clear(Input.buttonDown, 0, 3);
             Array.Clear(Input.buttonUp, 0, 3);
         }
@@ -452,7 +442,6 @@ namespace UnityEngine
             Input.held.Add(key);
             Frame();
             Input.held.Remove(key);
-            Input.up.Add(key);
             Frame();
         }
 

@@ -97,33 +97,23 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
             List<T> found = new List<T>();
-            Collect(this, includeInactive, found);
+            Collect(this, found);
             return found.ToArray();
         }
 
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
+        static void Collect<T>(GameObject go, List<T> found)
         {
-            if (!includeInactive && !go.activeInHierarchy) return;
+            if (!go.activeInHierarchy) return;
             found.AddRange(go.GetComponents<T>());
             foreach (Transform child in go.transform.children.ToArray())
-                Collect(child.gameObject, includeInactive, found);
+                Collect(child.gameObject, found);
         }
 
         public static GameObject Find(string name)

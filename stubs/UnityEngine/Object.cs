@@ -55,11 +55,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
-
         public static void Destroy(Object obj)
         {
             if (IsNull(obj)) return;
@@ -70,16 +65,6 @@ namespace UnityEngine
         {
             if (IsNull(obj)) return;
             Engine.DestroyNow(obj);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Engine.Clone(original, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Engine.Clone(original, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object

@@ -1,5 +1,5 @@
-// Stand-in for Unity's 2D physics, written for this project: colliders with bounds from size,
-// offset and the transform, bodies that fall and move by their velocity, and Raycast by bounds.
+// Stand-in for Unity's 2D physics, written for this project: colliders with bounds from size
+// and the transform, bodies that fall and move by their velocity, and Raycast by bounds.
 // Nothing detects contacts: the host sends the trigger and collision messages.
 using System;
 using System.Linq;
@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         [SerializeField] bool m_IsTrigger;
-        [SerializeField] Vector2 m_Offset;
 
         public bool isTrigger
         {
@@ -17,19 +16,13 @@ namespace UnityEngine
             set { m_IsTrigger = value; }
         }
 
-        public Vector2 offset
-        {
-            get { return m_Offset; }
-            set { m_Offset = value; }
-        }
-
         internal virtual Vector2 LocalSize
         {
             get { return Vector2.one; }
         }
 
-        /// <summary>The box of the collider's local size around its offset, taken through the
-        /// transform: the world box that holds its four corners.</summary>
+        /// <summary>The box of the collider's local size, taken through the transform: the world
+        /// box that holds its four corners.</summary>
         public Bounds bounds
         {
             get
@@ -38,7 +31,7 @@ namespace UnityEngine
                 Vector3 min = new Vector3(float.MaxValue, float.MaxValue, 0), max = new Vector3(float.MinValue, float.MinValue, 0);
                 for (int i = 0; i < 4; i++)
                 {
-                    Vector3 local = new Vector3(m_Offset.x + (i % 2 == 0 ? -half.x : half.x), m_Offset.y + (i < 2 ? -half.y : half.y), 0);
+                    Vector3 local = new Vector3(i % 2 == 0 ? -half.x : half.x, i < 2 ? -half.y : half.y, 0);
                     Vector3 p = transform.TransformPoint(local);
                     min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), p.z);
                     max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), p.z);

@@ -41,7 +41,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Space = 32,
         A = 97, D = 100, R = 114, S = 115, W = 119,
         UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
@@ -51,28 +50,19 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         internal static readonly bool[] buttonDown = new bool[3], buttonUp = new bool[3];
 
         public static Vector3 mousePosition { get; internal set; }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool GetKeyDown(string name) { return down.Contains(KeyByName(name)); }
         public static bool GetMouseButtonDown(int button) { return buttonDown[button]; }
         public static bool GetMouseButtonUp(int button) { return buttonUp[button]; }
 
-        /// <summary>Unity's key names: "space", "a", "left", "right", "up", "down".</summary>
+        /// <summary>Unity's key names of letters and "space".</summary>
         static KeyCode KeyByName(string name)
         {
-            switch (name)
-            {
-                case "left": return KeyCode.LeftArrow;
-                case "right": return KeyCode.RightArrow;
-                case "up": return KeyCode.UpArrow;
-                case "down": return KeyCode.DownArrow;
-            }
             foreach (KeyCode k in Enum.GetValues(typeof(KeyCode)))
                 if (k.ToString().ToLowerInvariant() == name) return k;
             throw new ArgumentException("Input Key named: " + name + " is unknown");
@@ -83,10 +73,10 @@ namespace UnityEngine
     {
         public static string loadedLevelName { get; internal set; }
 
-        /// <summary>Leaves the game: the frame that calls it is the last one.</summary>
+        /// <summary>Leaves the game: the frame or host command that calls it is the last.</summary>
         public static void Quit()
         {
-            Engine.Quit();
+            Engine.quitting = true;
         }
     }
 
@@ -147,13 +137,11 @@ namespace UnityEngine
         internal System.Collections.IEnumerator routine;
         internal MonoBehaviour owner;
         internal float resumeAt;
-        internal bool done;
     }
 }
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);

@@ -40,15 +40,5 @@ namespace EduUtils.GameUtil
         {
             return !(a == b);
         }
-
-        public override bool Equals(object obj)
-        {
-            return this == obj as GridPoint;
-        }
-
-        public override int GetHashCode()
-        {
-            return x * 31 + y;
-        }
     }
 }
