@@ -63,7 +63,6 @@ namespace Tests
             Assert.Equal(2, Count("bad click"));
             Assert.Equal("bad", Tino());
             Assert.True(Logged("die(0): game lost"));
-            Do("press Space");
             Assert.Equal(2, Count("key was pressed"));
             NoErrors();
         }

@@ -55,7 +55,6 @@ namespace Tests
             Assert.Equal(2, Count("bad click"));
             Do("click " + wrong[1]);
             Assert.True(Logged("die(0): game lost"));
-            Do("click " + right);
             Assert.Equal(6, Count("ok"));
             NoErrors();
         }
