@@ -22,7 +22,7 @@ namespace Play
         /// <summary>Carries out one command line; returns the line to print, or null.</summary>
         public static string Execute(string line)
         {
-            // A name with spaces is written in double quotes: trigger "spine (1)" "Baloon(Clone)".
+            // A name with spaces is written in double quotes: trigger "spine (1)" "balloons(Clone)".
             string[] w = Regex.Matches(line, "\"[^\"]*\"|[^\\s\"]+").Select(m => m.Value).TakeWhile(x => !x.StartsWith("#")).Select(x => x.Trim('"')).ToArray();
             if (w.Length == 0) return null;
             string usage = Commands.Split(", ").FirstOrDefault(c => c.Split(' ')[0] == w[0]);

@@ -63,7 +63,7 @@ namespace Tests
             Do("wait 2");
             Assert.Equal(7, Balloons());
             float y = Find("balloons(Clone)").transform.position.y;
-            Assert.True(y == Mathf.Round(y) && y >= 0 && y <= 4);
+            Assert.True(y % 1 == 0 && y >= 0 && y <= 4);
             Assert.Equal(0, Count("is touching"));
             Assert.Equal("idle", Owl());
             NoErrors();

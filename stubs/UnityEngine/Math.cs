@@ -239,7 +239,6 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / PI;
 
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
