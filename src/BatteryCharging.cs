@@ -37,14 +37,13 @@ public class BatteryCharging : MonoBehaviour
 			batteryLevel--;
 		}
 		
-		// With the level at 10 or more the >= 5 branch matches first, so only the first light is
-		// on here, and a level of exactly 1 matches no branch.
+		// Both lights from 10 up, the first from 2 to 9; a level of exactly 1 matches no branch.
 		if(batteryLevel <= 0)
 		{
 			lights[0].SetActive(false);
 			lights[1].SetActive(false);
 		}
-		else if(batteryLevel >= 5)
+		else if(batteryLevel >= 5 && batteryLevel < 10)
 		{
 			lights[0].SetActive(true);
 			lights[1].SetActive(false);

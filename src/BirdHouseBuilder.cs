@@ -151,6 +151,8 @@ public class BirdHouseBuilder : MainGameScript {
         }
 
 
+        // A redraw still running is stopped, so the move effect and the parts follow the last one.
+        StopAllCoroutines();
         StartCoroutine(doRenderAnim());
     }
 

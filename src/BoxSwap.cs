@@ -160,8 +160,9 @@ public class BoxSwap : MainGameScript {
 		levels [curLvl].SetActive (true);
 		for (int i = 0; i <boxCount; i++) {
 			// Boxes are found by name: the level digit followed by the box number, such as "05" or
-			// "111". The scene must hold exactly these names. The click handler is attached each
-			// time a round is dealt.
+			// "111". The scene must hold exactly these names. The click handler is removed before it
+			// is attached, so each deal leaves one.
+			GameObject.Find (curLvl+""+i).GetOrAddComponent<MouseEventSystem> ().MouseEvent -= boxChanger;
 			GameObject.Find (curLvl+""+i).GetOrAddComponent<MouseEventSystem> ().MouseEvent += boxChanger;
 
 			currentBoxesOnStage.Add (GameObject.Find (curLvl+""+i));
@@ -464,38 +465,42 @@ public class BoxSwap : MainGameScript {
 			GameObject.Find (curLvl+""+i).GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_ColorChange>().enabled=false;
 		}
 
-		// Sums the dealt boxes and re-deals if the scramble still matches the target. The
-		// comparison uses the raw child index values.
+		// Sums the dealt boxes and re-deals if the scramble still matches the target. Child index
+		// plus one is the number shown.
 		if (curLvl == 0) {
 			
 			int total = 0;
 
 			foreach (GameObject item in boxesLeftLvl1) {
-				total += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex;
+				total += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex + 1;
 			}
 
 
 			if (total == mainTotal) {
+				boxesLeftLvl1.Clear ();
+				boxesRightLvl1.Clear ();
 				divisionAndNumbers ();
 			}
 		} else {
 			int totalY = 0;
 
 			foreach (GameObject item in boxesLeftLvl2) {
-				totalY += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex;
+				totalY += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex + 1;
 			}
 			int totalM=0 ;
 			foreach (GameObject item in boxesMiddleLvl2) {
-				totalM += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex;
+				totalM += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex + 1;
 			}
 
 			int totalR = 0;
 			foreach (GameObject item in boxesRightLvl2) {
-				totalR += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex;
+				totalR += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex + 1;
 			}
 
 			if (totalY == mainTotal && totalM == mainTotal || totalY==mainTotal && totalR == mainTotal || totalM==mainTotal && totalR == mainTotal) {
-				
+				boxesLeftLvl2.Clear ();
+				boxesMiddleLvl2.Clear ();
+				boxesRightLvl2.Clear ();
 				divisionAndNumbers ();
 			}
 		}
@@ -793,9 +798,8 @@ public class BoxSwap : MainGameScript {
 						}
 
 
-						// The middle band here goes up to 5.2, while grouping and clicks use 5.
-						// Boxes between 5 and 5.2 count in both the middle and the right totals.
-						if (currentBoxesOnStage [i].transform.position.x < 5.2f) {
+						// The middle band goes up to 5, as grouping and clicks do.
+						if (currentBoxesOnStage [i].transform.position.x <= 5f) {
 							if (currentBoxesOnStage [i].transform.position.x > -5f) {
 								middleTotal += (int)currentBoxesOnStage [i].GetComponent<ObjectSequence> ().CurrentChildIndex + 1;	
 								if(leftSideTotal==mainTotal){
@@ -835,7 +839,7 @@ public class BoxSwap : MainGameScript {
 						}
 
 
-						if (currentBoxesOnStage [i].transform.position.x < 5.2f) {
+						if (currentBoxesOnStage [i].transform.position.x <= 5f) {
 							if (currentBoxesOnStage [i].transform.position.x > -5f) {
 									if(middleTotal==mainTotal){
 										redLight [3].GetComponent<ObjectSequence> ().CurrentChildIndex = 1;

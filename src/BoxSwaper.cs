@@ -190,8 +190,9 @@ public class BoxSwaper : MainGameScript
 
             if (!good)
             {
-                // Undo in the same order; each swap exchanges parents, so reapplying it restores
+                // Undo in the reverse order; each swap exchanges parents, so reapplying it restores
                 // the tiles.
+                swaps.Reverse();
                 foreach (var swapItem in swaps)
                     swapBoxes(swapItem.box1.gameObject, swapItem.box2.gameObject, false);
                 swaps = new List<Swap>();
@@ -270,11 +271,11 @@ public class BoxSwaper : MainGameScript
         box1.transform.parent = par2.transform;
         box2.transform.parent = par1.transform;
 
-        par1.boxes.Remove(box1.GetComponent<ObjectSequence>());
-        par2.boxes.Remove(box2.GetComponent<ObjectSequence>());
+        int index1 = par1.boxes.IndexOf(box1.GetComponent<ObjectSequence>());
+        int index2 = par2.boxes.IndexOf(box2.GetComponent<ObjectSequence>());
 
-        par1.boxes.Add(box2.GetComponent<ObjectSequence>());
-        par2.boxes.Add(box1.GetComponent<ObjectSequence>());
+        par1.boxes[index1] = box2.GetComponent<ObjectSequence>();
+        par2.boxes[index2] = box1.GetComponent<ObjectSequence>();
 
         canClick = true;
     }
@@ -354,8 +355,8 @@ public class BoxSwaper : MainGameScript
     }
 
     /// <summary>
-    /// FlowerBox raises this with true both on becoming solved and on becoming unsolved, so the
-    /// full check runs each time.
+    /// FlowerBox raises this with true on becoming solved and false on becoming unsolved; true runs
+    /// the full check.
     /// </summary>
     void HandleStateChanged(bool state)
     {

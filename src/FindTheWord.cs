@@ -262,9 +262,9 @@ public class FindTheWord : MainGameScript
                         foreach (Transform child in lvls[2].transform)
                         {
                             child.gameObject.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.check);
-                            // Round 2 layout 0 may hold children without the color effect, hence
-                            // the null test.
-                            if(child.gameObject.GetComponent<_2dxFX_ColorRGB>()!= null)child.gameObject.GetComponent<_2dxFX_ColorRGB>().enabled = false;
+                            // Round 2 layout 0 may hold children without the color effect; they get
+                            // one, since check tints every clicked letter.
+                            child.gameObject.GetOrAddComponent<_2dxFX_ColorRGB>().enabled = false;
                         
                         }
                     }

@@ -62,9 +62,8 @@ public class FlowerBox : MonoBehaviour
             sumIsGood = false;
             if (oldState)
             {
-                // Leaving the solved state also raises true; the listener rechecks all boxes
-                // anyway.
-                StateChanged(true);
+                // Leaving the solved state raises false.
+                StateChanged(false);
             }
         }
     }

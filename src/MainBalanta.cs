@@ -122,7 +122,7 @@ public class MainBalanta : MainGameScript
         // Food wanted per animal: below 3 takes food 1, 3 to 4 takes food 2, above 4 takes food 0.
         // Only the first bucket of that food gets secondNr. With no such bucket, no bucket gets
         // the answer in this pass.
-        GameObject correntFruit = new GameObject();
+        GameObject correntFruit = null;
         for (int i = 0; i < foodBucket.Length;i++)
         {
             if (animalFr < 3 && foodBucket[i].GetComponent<ObjectSequence>().CurrentChildIndex == 1 && counter == 0)
@@ -276,6 +276,7 @@ public class MainBalanta : MainGameScript
             Debug.Log("end game bad!");
             canClick = false;
             die(0);
+            return;
         }
         else
         {

@@ -188,7 +188,7 @@ public class MainCarrot : MainGameScript
                     if (allWorms[i] != null)
                     {
                         Debug.Log(allWorms[i].transform.DOKill());
-                        DestroyImmediate(allWorms[i].transform.parent);
+                        DestroyImmediate(allWorms[i]);
                     }
                 }
                 radar.transform.DOKill();

@@ -293,8 +293,10 @@ public class MainNrVecin : MainGameScript {
                     target.transform.DOScale(new Vector3(.7f, .7f, 0), .5f);
                     Invoke("eff", .5f);
                     canClickOnNumbers = false;
-                    // Taken out of karikak so reload does not hide it; it stays next to the baby.
+                    // Taken out of karikak so reload does not hide it; it stays next to the baby,
+                    // unhooked.
                     karikak.Remove(target);
+                    target.GetComponent<MouseEventSystem>().MouseEvent -= new GenericMouseEvent<GameObject>.MouseDelegate(checkTheNumber);
                     for (int i = 0; i < animals.Length; i++) {
                         animals[i].gameObject.GetComponentInChildren<_2dxFX_Outline>()._OutLineSpread = 1;
                     }

@@ -292,7 +292,7 @@ public class MainPixword : MainGameScript {
 
     /// <summary>
     /// Switching to another word: if the current word is unfinished, its tiles and placed letters
-    /// are destroyed and it is no longer marked solved.
+    /// are destroyed and it is no longer marked solved; a finished word's letters stay.
     /// </summary>
     void checkTheWord(GameObject target, MouseEventType type)
     {
@@ -319,6 +319,8 @@ public class MainPixword : MainGameScript {
 
             clickedAlreadyWord = new List<GameObject>();
             clickedAlreadyWord.Add(target);
+            // The word chosen here replaces the one that a finished word is about to open.
+            CancelInvoke("firsWordStart");
 
 
             counter = 0;
@@ -377,6 +379,7 @@ public class MainPixword : MainGameScript {
                         trash[i].GetComponent<MouseEventSystem>().MouseEvent -= checkLetter;
                         doneWords.Add(trash[i]);
                     }    
+                    trash = new List<GameObject>();
 
                     for (int i = 0; i < letterBtn.Count; i++)
                     {

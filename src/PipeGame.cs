@@ -147,10 +147,12 @@ public class PipeGame : MainGameScript
 		}
 		Pipe currentPipe = firstPipe;
 		
-		// Follows outputs to inputs from pipe to pipe, calling getConnectedPipe twice per step. A
-		// closed loop of pipes would keep this loop running.
+		// Follows outputs to inputs from pipe to pipe, calling getConnectedPipe twice per step, and
+		// stops when a closed loop comes back to a pipe already traced.
 		while (getConnectedPipe(currentPipe, allPipesInArray) != null) {
 			currentPipe = getConnectedPipe (currentPipe, allPipesInArray);
+			if (finalRet.Contains (currentPipe))
+				break;
 			finalRet.Add (currentPipe);
 		}
 		return finalRet;

@@ -86,6 +86,8 @@ public class SudokuBoard : MainGameScript {
         // Checking only runs once all nine cells are filled; a partial board never costs a life.
         if (allActive()) {
             bool good = true;
+            // The last filled cell loses its pick tint, so Reset clears it only if a line is wrong.
+            DestroyImmediate(selectedParent.GetComponent<_2dxFX_ColorRGB>());
             selectedParent = null;
             for (int i = 0; i < 3; i++) {
                 if (addRow(i) != target) {

@@ -34,6 +34,10 @@ namespace Tests
             Assert.True(Find("light10").activeSelf && Find("light11").activeSelf);
             Do("wait 0.1");
             Assert.Equal(-0.45f, Find("battery1").transform.position.x, 2);
+            // A battery set above 10 shows both lights as it drains.
+            Get<BatteryCharging>("battery3").batteryLevel = 12;
+            Do("wait 3");
+            Assert.True(Find("light30").activeSelf && Find("light31").activeSelf);
         }
 
         [Fact]

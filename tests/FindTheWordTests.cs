@@ -49,6 +49,12 @@ namespace Tests
             for (int round = 0; round < 2; round++)
             {
                 Do("wait 2.2");
+                if (round == 1)
+                {
+                    // lvl2's K comes without a color effect; its click is judged all the same.
+                    Do("click K");
+                    Assert.Equal(0.5f, Get<_2dxFX_ColorRGB>("K")._ColorR);
+                }
                 for (int slot = 0; slot < 4; slot++)
                 {
                     Assert.False(Find("bif" + slot).activeSelf);
@@ -58,7 +64,8 @@ namespace Tests
             }
             Assert.Equal(36, Count("ok"));
             Assert.True(Logged("die(1): game won"));
-            Assert.Equal(3, Get<LifeHUD>("lifeHUD").lifes);
+            Assert.Equal(1, Count("nem ok pos"));
+            Assert.Equal(2, Get<LifeHUD>("lifeHUD").lifes);
             NoErrors();
         }
 

@@ -59,6 +59,7 @@ namespace Tests
             Do("wait 14");
             Assert.True(Logged("die(0): game lost"));
             Assert.Equal(2, Count("bad click"));
+            Assert.DoesNotContain(Engine.Objects, g => g.name == "worms(Clone)");
             NoErrors();
         }
     }

@@ -63,6 +63,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AnotherWordPickedAsAWordEndsKeepsItsLetters()
+        {
+            Start("MainPixword");
+            Do("wait 0.1");
+            int level = Level();
+            int[] letters = Word(level, 0);
+            Spell(letters);
+            Do("click 2", "wait 1");
+            Assert.Equal(2u, Index("selector" + level));
+            Assert.Equal(letters.Length + 11, Engine.Objects.Count(g => g.name == "lettersNew(Clone)"));
+            NoErrors();
+        }
+
+        [Fact]
         public void WrongTilesCostLivesAndAnotherWordStartsOver()
         {
             Start("MainPixword");

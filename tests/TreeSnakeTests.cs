@@ -81,6 +81,24 @@ namespace Tests
         }
 
         [Fact]
+        public void TwoKindsOfItemsTakeTurns()
+        {
+            Start("TreeSnake");
+            TreeSnake game = Get<TreeSnake>("SCRIPT");
+            // A second kind of item, twice the size: the kinds come in turn.
+            SnakeBlock big = UnityEngine.Object.Instantiate(game.blocksToGenerate[0]);
+            big.gameObject.SetActive(false);
+            big.transform.localScale = new Vector3(2, 2, 1);
+            game.blocksToGenerate.Add(big);
+            Do("wait 0.1");
+            float first = Find(Item()).transform.localScale.x;
+            Go(Cell(Item()));
+            Do("wait 0.04");
+            Assert.Equal(3 - first, Find(Item()).transform.localScale.x);
+            NoErrors();
+        }
+
+        [Fact]
         public void AWallOrATreeCostsALifeAndStartsTheBoardAgain()
         {
             Start("TreeSnake");

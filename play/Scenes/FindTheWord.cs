@@ -8,9 +8,9 @@ namespace Play
     {
         /// <summary>Word search: grids "lvl0".."lvl3" (round 1 layouts 0 and 1, round 2 layouts 0
         /// and 1) whose letters sit where the game's position tables put them, named as its word
-        /// tables spell them, plus a column of other letters at x = 3.3; labels "word0".."word3"
-        /// whose children are named by those spellings ("FLUVIU", "RA2U", ...); marks
-        /// "bif0".."bif3".</summary>
+        /// tables spell them, plus a column of other letters at x = 3.3 (lvl2's "K" without the
+        /// color effect); labels "word0".."word3" whose children are named by those spellings
+        /// ("FLUVIU", "RA2U", ...); marks "bif0".."bif3".</summary>
         public static void FindTheWord()
         {
             FindTheWord game = Add<FindTheWord>("SCRIPT");
@@ -26,7 +26,9 @@ namespace Play
                 for (int w = 0; w < 4; w++)
                     for (int k = 0; k < words[w].Length; k++)
                         Add<_2dxFX_ColorRGB>(words[w][k], grid, pos[w][k].x, pos[w][k].y);
-                for (int k = 0; k < others.Length; k++) Add<_2dxFX_ColorRGB>(others[k], grid, 3.3f, 2.8f - 1.4f * k);
+                for (int k = 0; k < others.Length; k++)
+                    if (l == 2 && others[k] == "K") Obj(others[k], grid, 3.3f, 2.8f - 1.4f * k);
+                    else Add<_2dxFX_ColorRGB>(others[k], grid, 3.3f, 2.8f - 1.4f * k);
                 game.lvls[l] = grid;
             }
             for (int i = 0; i < 4; i++)

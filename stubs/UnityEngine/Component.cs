@@ -65,9 +65,19 @@ namespace UnityEngine
             Engine.CancelInvokes(this);
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.CancelInvokes(this, methodName);
+        }
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Engine.StopCoroutines(this);
         }
     }
 }

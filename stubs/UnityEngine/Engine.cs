@@ -223,9 +223,9 @@ namespace UnityEngine
             invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner)
+        internal static void CancelInvokes(MonoBehaviour owner, string method = null)
         {
-            invocations.RemoveAll(i => i.owner == (Object)owner);
+            invocations.RemoveAll(i => i.owner == (Object)owner && (method == null || i.method == method));
         }
 
         static void RunInvokes()
@@ -251,6 +251,11 @@ namespace UnityEngine
             coroutines.Add(c);
             Step(c);
             return c;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            coroutines.RemoveAll(c => c.owner == (Object)owner);
         }
 
         static void Step(Coroutine c)

@@ -114,7 +114,7 @@ public class Snake : MainGameScript {
         {
             addBlock(0);
         }else{
-            addBlock(blockRandom.getRandom(false));
+            addBlock(blockRandom.getRandom(false) - 1);
         }
 	}
 
@@ -251,7 +251,8 @@ public class Snake : MainGameScript {
 	protected virtual void Hit(SnakeBlock obstacle){
 		if(obstacle.eatable){
 			blocks.Remove(obstacle);
-			UnityEngine.Object.DestroyImmediate(obstacle.gameObject);
+			// Destroyed at the end of the frame, so addBlock does not pick the cell the head moves into.
+			UnityEngine.Object.Destroy(obstacle.gameObject);
 			addElementToEnd();
 
 			if(blockGenerationMode == BlockGeneratioModes.ONE_BY_ONE){
