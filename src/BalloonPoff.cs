@@ -116,9 +116,9 @@ public class BalloonPoff : MainGameScript
 	/*
 	 * ball missed the owl
 	 */
-	void cutItOut(GameObject b)
+	void cutItOut(GameObject balloon)
 	{
-		Destroy(b);
+		Destroy(balloon);
 	}
 	
 	/*

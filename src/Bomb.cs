@@ -17,7 +17,7 @@ public class Bomb : MonoBehaviour
     public GameObject script;
     private bool isFollowing;
     private GameObject circle;
-    private GameObject cD;
+    private GameObject countDown;
     private SoundClip boomFXClip;
     private SoundManager sManager;
 
@@ -55,8 +55,8 @@ public class Bomb : MonoBehaviour
                 // z is forced to 0 so the bomb stays on the 2D plane and not at camera depth.
                 gameObject.transform.position = new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y, 0);
                 circle.transform.position = gameObject.transform.position;
-                cD = (GameObject)Instantiate(countDownEffect);
-                cD.transform.position = this.transform.position;
+                countDown = (GameObject)Instantiate(countDownEffect);
+                countDown.transform.position = this.transform.position;
                 Invoke("boomBomb", 2.5f);
             }
           
@@ -75,7 +75,7 @@ public class Bomb : MonoBehaviour
         GameObject inst = Instantiate(bomb);
         inst.transform.position = new Vector3(-8.45f, 4.72f,0);
         inst.GetComponent<Bomb>().isFollowing = false;
-        Destroy(cD);
+        Destroy(countDown);
         DestroyImmediate(circle.gameObject);
         DestroyImmediate(this.gameObject);
     }

@@ -482,10 +482,10 @@ public class BoxSwap : MainGameScript {
 				divisionAndNumbers ();
 			}
 		} else {
-			int totalY = 0;
+			int totalL = 0;
 
 			foreach (GameObject item in boxesLeftLvl2) {
-				totalY += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex + 1;
+				totalL += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex + 1;
 			}
 			int totalM=0 ;
 			foreach (GameObject item in boxesMiddleLvl2) {
@@ -497,7 +497,7 @@ public class BoxSwap : MainGameScript {
 				totalR += (int)item.GetComponent<ObjectSequence> ().CurrentChildIndex + 1;
 			}
 
-			if (totalY == mainTotal && totalM == mainTotal || totalY==mainTotal && totalR == mainTotal || totalM==mainTotal && totalR == mainTotal) {
+			if (totalL == mainTotal && totalM == mainTotal || totalL==mainTotal && totalR == mainTotal || totalM==mainTotal && totalR == mainTotal) {
 				boxesLeftLvl2.Clear ();
 				boxesMiddleLvl2.Clear ();
 				boxesRightLvl2.Clear ();

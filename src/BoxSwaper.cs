@@ -346,9 +346,9 @@ public class BoxSwaper : MainGameScript
         {
             box.StateChanged += HandleStateChanged;
 
-            foreach (var println in box.boxes)
+            foreach (var tile in box.boxes)
             {
-                println.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += boxClick;
+                tile.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += boxClick;
             }
         }
 

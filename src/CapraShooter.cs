@@ -45,16 +45,16 @@ public class CapraShooter : MainGameScript {
         // A skipped shot (too close, on a moving platform, or mid-jump) leaves lastBullet
         // unchanged, so firing is retried every frame until it is allowed.
         if (Time.time >= lastBullet + bulletTimeRandom.randomRule.getLastBlock() && sendBullets) {
-            Vector3 bDir = new Vector3(startX, player.transform.position.y + 0.9f);
+            Vector3 bulletStart = new Vector3(startX, player.transform.position.y + 0.9f);
             // not closer than 5 units
-            if (Vector3.Distance(bDir, player.transform.position) < 5)
+            if (Vector3.Distance(bulletStart, player.transform.position) < 5)
                 return;
             if (player.transform.parent != null && player.gameObject.transform.parent.gameObject.GetComponent<Platform>().isMoving)
                 return;
             if (player.jumping || player.falling || player.scared)
                 return;
             bullet = Instantiate<ColliderEventSystem>(this.BulletPrefab);
-            bullet.transform.position = bDir;
+            bullet.transform.position = bulletStart;
             Vector3 pos = new Vector3(endX, player.transform.position.y + 0.9f);
             bullet.transform.DOMove(pos, bulletSpeed).SetEase(Ease.Linear).OnComplete(destroyBullet);
             bullet.TriggerEntered += bulletHitCapra;

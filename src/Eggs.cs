@@ -79,7 +79,7 @@ public class Eggs : MainGameScript {
 
     private void doTheEgg () {
 
-        int rd = chickRand.getRandom(false);
+        int chickenIndex = chickRand.getRandom(false);
         szamol++;
         // Resets the chicken randomizer every three eggs.
         if(szamol == 3)
@@ -87,21 +87,21 @@ public class Eggs : MainGameScript {
             chickRand.randomRule.Reset();
             szamol = 0;
         }
-        chickens[rd].GetComponent<Animator>().Play("move", 0);
+        chickens[chickenIndex].GetComponent<Animator>().Play("move", 0);
         sManager.Play(chickFXClip);
         
-        float aa = Random.Range(0f, 1f);
+        float roll = Random.Range(0f, 1f);
         // About 60 percent of eggs are good.
-        if (aa <= .6f) {
+        if (roll <= .6f) {
             
             GameObject egg = Instantiate(goodEgg);
-            egg.transform.position = new Vector3(chickens[rd].transform.position.x + .2f, eggsY, 0);
+            egg.transform.position = new Vector3(chickens[chickenIndex].transform.position.x + .2f, eggsY, 0);
             egg.AddComponent<Rigidbody2D>();
             egg.GetComponent<Rigidbody2D>().isKinematic = false;
 
         }  else {
             GameObject egg = Instantiate(badEgg);
-            egg.transform.position = new Vector3(chickens[rd].transform.position.x + .2f, eggsY, 0);
+            egg.transform.position = new Vector3(chickens[chickenIndex].transform.position.x + .2f, eggsY, 0);
             egg.AddComponent<Rigidbody2D>();
             egg.GetComponent<Rigidbody2D>().isKinematic = false;
 

@@ -104,14 +104,14 @@ public class Garbage : MainGameScript
         Randomizer upDownRand = new Randomizer(0, 1);
         int upOrDown = upDownRand.getRandom();
 
-        int choose = sideRand.getRandom(true);
-        int choose2 = bigOrSmallAnimRand.getRandom(true);
+        int side = sideRand.getRandom(true);
+        int bigOrSmall = bigOrSmallAnimRand.getRandom(true);
         
         
         
-        if (choose == 0)
+        if (side == 0)
         {
-            if (choose2 == 0)
+            if (bigOrSmall == 0)
             {
                 GameObject bogar = Instantiate(bugz);
                 // Turned about Y for the left-to-right pass; the right-side branch does not use
@@ -171,7 +171,7 @@ public class Garbage : MainGameScript
 
         else 
         {
-            if(choose2 == 0)
+            if(bigOrSmall == 0)
             {
                 GameObject bogar = Instantiate(bugz);
                 bogar.transform.rotation = new Quaternion(0, 0, 0, 0);

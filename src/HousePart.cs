@@ -20,8 +20,8 @@ public class HousePart : MonoBehaviour
 
         // Reads the first run of digits in the object name, so "Part12b" gives 12.
         char[] charArr = name.ToCharArray();
-        string s = string.Empty;
-        bool b = true;
+        string digits = string.Empty;
+        bool readingDigits = true;
         int index = -1;
         for (int i = 0; i < charArr.Length; i++)
         {
@@ -33,19 +33,19 @@ public class HousePart : MonoBehaviour
         }
         if (index == -1)
             throw new Exception("Wrong gameObject.name format");
-        while (b)
+        while (readingDigits)
         {
             if (StringUtils.isInt(charArr[index]))
-                s += charArr[index]; ;
+                digits += charArr[index];
 
             if (!StringUtils.isInt(charArr[index]))
-                b = false;
+                readingDigits = false;
 
             index++;
             if (index == charArr.Length)
-                b = false;
+                readingDigits = false;
         }
-        partIndex = Int32.Parse(s);
+        partIndex = Int32.Parse(digits);
 	}
 	
 }

@@ -19,10 +19,10 @@ public class JumpCam : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        Vector3 oldp = character.transform.position;
-        oldp.x = 0;
-        oldp.y -= yOffset;
-        oldp.z = -10;
-        transform.position = oldp;
+        Vector3 cameraPosition = character.transform.position;
+        cameraPosition.x = 0;
+        cameraPosition.y -= yOffset;
+        cameraPosition.z = -10;
+        transform.position = cameraPosition;
     }
 }

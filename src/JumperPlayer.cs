@@ -51,16 +51,16 @@ public class JumperPlayer: MainGameScript {
         // Maps height to progress. For example, y=0.364 gives 0 and y=85 gives 100.
         bar.precentage = (gameObject.transform.position.y - 0.364f) * 100 / 84.636f;
         if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0)) {
-            bool fq = false;
+            bool clickedCloseButton = false;
             Vector3 mousePosFar = EDUCam.Instance.mousePosition;
-            Ray R = Camera.main.ScreenPointToRay(mousePosFar);
-            RaycastHit2D hit = Physics2D.Raycast(R.origin, R.direction);
+            Ray ray = Camera.main.ScreenPointToRay(mousePosFar);
+            RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction);
             if (checkHit(hit)) {
                 GameCloseButton btn = hit.collider.gameObject.GetComponent<GameCloseButton>();
                 if (btn != null)
-                    fq = true;
+                    clickedCloseButton = true;
             }
-            if (!fq)
+            if (!clickedCloseButton)
                 Jump();
             else {
                 // The ninth character of the scene name is read as a single digit, so names

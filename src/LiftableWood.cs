@@ -42,14 +42,14 @@ public class LiftableWood : MonoBehaviour
             // Zero z so the balloon sits on the 2D plane.
             mousePos.z = 0;
 			sManager.Play (putFXClip);
-			GameObject tmp = Instantiate(this.BaloonPrefab);
-			tmp.transform.position = mousePos;
+			GameObject balloon = Instantiate(this.BaloonPrefab);
+			balloon.transform.position = mousePos;
 			// Kept under the level, so the balloons go with it when the level is destroyed.
-			tmp.transform.parent = this.transform.parent;
-			tmp.GetComponent<HingeJoint2D>().connectedBody = this.body;
+			balloon.transform.parent = this.transform.parent;
+			balloon.GetComponent<HingeJoint2D>().connectedBody = this.body;
 			// Hinge anchor in the wood's local space puts the joint exactly where the player
 			// clicked.
-			tmp.GetComponent<HingeJoint2D>().connectedAnchor = (Vector2)this.transform.InverseTransformPoint(mousePos);
+			balloon.GetComponent<HingeJoint2D>().connectedAnchor = (Vector2)this.transform.InverseTransformPoint(mousePos);
             // This count must rise with each balloon; Baloon lowers it on pop.
             GameObject.Find("SCRIPT").GetComponent<MainWoodLifter>().countTheBaloons++;
 		}

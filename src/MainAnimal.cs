@@ -191,8 +191,8 @@ public class MainAnimal : EduUtils.Interface.MainGameScript
         if (type == MouseEventType.MOUSE_DOWN) {
             if (canClick && !clickedAlready.Contains(target.gameObject)) {
                 // Throws if an animal name is not an integer.
-                int i = int.Parse(target.name);
-                if (i == curNr) {
+                int animalNr = int.Parse(target.name);
+                if (animalNr == curNr) {
                     Debug.Log("ok");
 
                     GameObject eff = Instantiate(effectPrefab);

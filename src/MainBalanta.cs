@@ -118,47 +118,45 @@ public class MainBalanta : MainGameScript
             else
                 numbersOnBuckets[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)rand;
         }
-        int counter = 0;
+        int answersPlaced = 0;
         // Food wanted per animal: below 3 takes food 1, 3 to 4 takes food 2, above 4 takes food 0.
         // Only the first bucket of that food gets secondNr. With no such bucket, no bucket gets
         // the answer in this pass.
         GameObject correntFruit = null;
         for (int i = 0; i < foodBucket.Length;i++)
         {
-            if (animalFr < 3 && foodBucket[i].GetComponent<ObjectSequence>().CurrentChildIndex == 1 && counter == 0)
+            if (animalFr < 3 && foodBucket[i].GetComponent<ObjectSequence>().CurrentChildIndex == 1 && answersPlaced == 0)
             { 
                 numbersOnBuckets[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)secondNr;
                 correntFruit = foodBucket[i];
-                counter++;
+                answersPlaced++;
             }
-            else if (animalFr > 2 && animalFr < 5 && foodBucket[i].GetComponent<ObjectSequence>().CurrentChildIndex == 2 && counter == 0)
+            else if (animalFr > 2 && animalFr < 5 && foodBucket[i].GetComponent<ObjectSequence>().CurrentChildIndex == 2 && answersPlaced == 0)
             {
                 numbersOnBuckets[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)secondNr;
                 correntFruit = foodBucket[i];
-                counter++;
+                answersPlaced++;
             }
-            else if (animalFr > 4 && foodBucket[i].GetComponent<ObjectSequence>().CurrentChildIndex == 0 && counter == 0)
+            else if (animalFr > 4 && foodBucket[i].GetComponent<ObjectSequence>().CurrentChildIndex == 0 && answersPlaced == 0)
             {
                 numbersOnBuckets[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)secondNr;
                 correntFruit = foodBucket[i];
-                counter++;
+                answersPlaced++;
             }
                 
         }
-        Randomizer loopTime = new Randomizer(0, 5);
-
-        int rand2 = loopTime.getRandom();
+        int extraBucket = new Randomizer(0, 5).getRandom();
         // Animals above 4 also get secondNr on one more bucket, so a bucket can show the right
         // number with the wrong food. The neighbour step keeps the index inside 0..5.
         if (animalFr > 4)
         {
-            if ((int)numbersOnBuckets[rand2].GetComponent<ObjectSequence>().CurrentChildIndex != secondNr && 
-                foodBucket[rand2].GetComponent<ObjectSequence>().CurrentChildIndex != correntFruit.GetComponent<ObjectSequence>().CurrentChildIndex)
-                numbersOnBuckets[rand2].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)secondNr;
-            else if (rand2 < 5)
-                numbersOnBuckets[rand2 + 1].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)secondNr;
+            if ((int)numbersOnBuckets[extraBucket].GetComponent<ObjectSequence>().CurrentChildIndex != secondNr && 
+                foodBucket[extraBucket].GetComponent<ObjectSequence>().CurrentChildIndex != correntFruit.GetComponent<ObjectSequence>().CurrentChildIndex)
+                numbersOnBuckets[extraBucket].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)secondNr;
+            else if (extraBucket < 5)
+                numbersOnBuckets[extraBucket + 1].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)secondNr;
             else
-                numbersOnBuckets[rand2 - 1].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)secondNr;
+                numbersOnBuckets[extraBucket - 1].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)secondNr;
         }
 
         // Clicks stay off for a second while the animal and the arm tween in.
@@ -191,7 +189,7 @@ public class MainBalanta : MainGameScript
         {
             currBucket = target;
             initPos = currBucket.transform.position;
-            if ((long)numbersOnBuckets[System.Array.IndexOf(foodBucket, target)].GetComponent<ObjectSequence>().CurrentChildIndex == secondNr)
+            if (numbersOnBuckets[System.Array.IndexOf(foodBucket, target)].GetComponent<ObjectSequence>().CurrentChildIndex == secondNr)
             {
                 // Animals 3 and 4 accept food 1 or food 2. Keep this in step with the placement
                 // rules in doGame.
@@ -201,8 +199,8 @@ public class MainBalanta : MainGameScript
                     Debug.Log("ok");
                     sManager.Play(goodFXClip);
                     canClick = false;
-                    GameObject instantiate = Instantiate(effect);
-                    instantiate.transform.position = new Vector3(target.transform.position.x, target.transform.position.y + 1, 0);
+                    GameObject effectInstance = Instantiate(effect);
+                    effectInstance.transform.position = new Vector3(target.transform.position.x, target.transform.position.y + 1, 0);
                     goodOrBad = 1;
                     Invoke("goThere", 1.5f);
                 }
@@ -229,7 +227,7 @@ public class MainBalanta : MainGameScript
                 clickedAlready.Add(target);
                 // A heavier choice (2) tips the arm the other way. A lighter one (0) leaves the
                 // tilt as it is.
-                if (firstNr + (long)numbersOnBuckets[System.Array.IndexOf(foodBucket, target)].GetComponent<ObjectSequence>().CurrentChildIndex > totalNr)
+                if (firstNr + numbersOnBuckets[System.Array.IndexOf(foodBucket, target)].GetComponent<ObjectSequence>().CurrentChildIndex > totalNr)
                 {
                     goodOrBad = 2;
                 }

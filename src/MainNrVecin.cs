@@ -120,18 +120,18 @@ public class MainNrVecin : MainGameScript {
             numbers.Add(new int[2] { firstDigit, secondDigit});
         }
 
-        int others = 0;
-        int evens = 0;
+        int plainIndex = 0;
+        int plusTwoIndex = 0;
         for (int i = 0; i < smallNumbers.Length; i++) {
             if (i % 2 == 0) {
-                int[] dig = (int[])numbers[others].Clone();
-                others++;
+                int[] dig = (int[])numbers[plainIndex].Clone();
+                plainIndex++;
                 for (int j = 0; j < 2; j++) {
                     smallNumbers[i].transform.GetChild(j % 2).gameObject.GetComponent<ObjectSequence>().CurrentChildIndex = (uint)dig[j % 2];
                 }
             } else {
-                int[] dig = (int[])numbers[evens].Clone();
-                evens++;
+                int[] dig = (int[])numbers[plusTwoIndex].Clone();
+                plusTwoIndex++;
                 // Adds two with a carry; for example 29 becomes {3, 1}.
                 dig[1] += 2;
                 if (dig[1] > 9) {
@@ -198,14 +198,14 @@ public class MainNrVecin : MainGameScript {
         for (int i = 1; i < karikak.Count; i++) {
             for(int j = 1; j < 4; j++)
             {   
-                int rd = nrsRand.getRandom(false);
+                int distractor = nrsRand.getRandom(false);
                 // Distractors may not equal the answer; j-- retries the draw.
-                if(rd == helyesSzam[0] * 10 + helyesSzam[1]){
+                if(distractor == helyesSzam[0] * 10 + helyesSzam[1]){
                     j--;
                     continue;
                 }
-                int firstDigit = Mathf.FloorToInt(rd / 10);
-                int secondDigit = rd % 10;
+                int firstDigit = Mathf.FloorToInt(distractor / 10);
+                int secondDigit = distractor % 10;
                 
                 nums.Add(new int[2] { firstDigit, secondDigit });
                 int[] dig = nums[j-1];

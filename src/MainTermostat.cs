@@ -130,8 +130,8 @@ public class MainTermostat : MainGameScript
 				Debug.Log("ok");
 				sManager.Play(goodFXClip);
 				canClick = false;
-				GameObject game = (GameObject)Instantiate(effect);
-				game.transform.position = target.transform.position;
+				GameObject effectInstance = (GameObject)Instantiate(effect);
+				effectInstance.transform.position = target.transform.position;
 				grayBar.transform.DOMove(new Vector3(-2.07f + 0.21f * totalNr, grayBar.transform.position.y, 0), 1);
 				// canClick stays false until the next round starts, which blocks further input
 				// during the two-second celebration.

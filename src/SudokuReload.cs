@@ -34,7 +34,7 @@ public class SudokuReload : MainGameScript {
         }
 
     }
-    private void HandleLevelDone(bool arg0) {
+    private void HandleLevelDone(bool solved) {
     }
 
     // Update is called once per frame

@@ -217,63 +217,63 @@ public class Umbrela : MainGameScript
 
 
 		// first number is generates with 2 digts, one for every nr11 object
-		int frinstnr = firstNrRand.getRandom ();// an interger number between 20, 90
+		int nr11Value = firstNrRand.getRandom ();// an interger number between 20, 90
 
 		// Example: 47 gives tens digit 4 and units digit 7; the randomizer range keeps the tens
 		// digit between 2 and 9.
-		nr11 [0].gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)Mathf.FloorToInt (frinstnr / 10); // first digit is between 2 and 9
-		nr11 [1].gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)frinstnr % 10;				// second digit is between 0 and 9
+		nr11 [0].gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)Mathf.FloorToInt (nr11Value / 10); // first digit is between 2 and 9
+		nr11 [1].gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)nr11Value % 10;				// second digit is between 0 and 9
 		
 		// secon number
-		Randomizer rs13 = new Randomizer (1, 9);
-		int snint = rs13.getRandom ();
-		nr12.gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)snint;
+		Randomizer digitRand = new Randomizer (1, 9);
+		int nr12Value = digitRand.getRandom ();
+		nr12.gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)nr12Value;
 		
 		// symbol
-		Randomizer rk0 = new Randomizer (0, 1);
+		Randomizer symbolRand = new Randomizer (0, 1);
 		// 0 selects addition and 1 subtraction, and the same value is the symbol frame index.
-		int ss1 = rk0.getRandom (true);
-		if (ss1 == 0) 
+		int symbol1 = symbolRand.getRandom (true);
+		if (symbol1 == 0) 
 		{
-			totalNr1  = frinstnr + snint;
+			totalNr1  = nr11Value + nr12Value;
 			symb1.GetComponent<ObjectSequence> ().CurrentChildIndex = 0;
 		} 
 		else 
 		{
 			// The first number is at least 20 and the second at most 9, so a subtraction result is
 			// never negative.
-			totalNr1  = frinstnr - snint;
+			totalNr1  = nr11Value - nr12Value;
 			symb1.GetComponent<ObjectSequence> ().CurrentChildIndex = 1;
 		}
 		
 		// second row
-		int ttint = rs13.getRandom ();
-		nr21.gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)ttint;
+		int nr21Value = digitRand.getRandom ();
+		nr21.gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)nr21Value;
 		
 		// second number is also 2 digts
-		int fffirstnr = firstNrRand.getRandom ();;
-		nr22 [0].gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)Mathf.FloorToInt (fffirstnr / 10);
-		nr22 [1].gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)fffirstnr % 10;
+		int nr22Value = firstNrRand.getRandom ();
+		nr22 [0].gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)Mathf.FloorToInt (nr22Value / 10);
+		nr22 [1].gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = (uint)nr22Value % 10;
 		
 		// Row 2 is always an addition; example: 6 + 58 gives 64.
-		totalNr2  = ttint + fffirstnr;
+		totalNr2  = nr21Value + nr22Value;
 		
 		// symbol
-		int xxs1 = rk0.getRandom (true);
-		if (xxs1 == 0) 
+		int symbol3 = symbolRand.getRandom (true);
+		if (symbol3 == 0) 
 		{
-			totalNr3  = frinstnr + ttint;
+			totalNr3  = nr11Value + nr21Value;
 			symb3.gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = 0;
 		} 
 		else 
 		{
-			totalNr3  = frinstnr - ttint;
+			totalNr3  = nr11Value - nr21Value;
 			symb3.gameObject.GetComponent<ObjectSequence> ().CurrentChildIndex = 1;
 		}
 		
 		// Row 4 adds the single digit of row 1 to the two-digit number of row 2, so its result can
 		// exceed 90.
-		totalNr4  = snint + fffirstnr;
+		totalNr4  = nr12Value + nr22Value;
 		
 	}
 	

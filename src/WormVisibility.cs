@@ -28,8 +28,8 @@ public class WormVisibility : MonoBehaviour
         // Any collider whose name contains "Plasma" kills the worm.
         if (other.gameObject.name.Contains("Plasma"))
         {
-            GameObject instantiate = Instantiate(ghostEffect);
-            instantiate.transform.position = this.transform.position;
+            GameObject ghost = Instantiate(ghostEffect);
+            ghost.transform.position = this.transform.position;
             SoundManager.getInstance().getLayerByName("SFX").getSoundByName("down").Play();
             // The parent's tweens are killed first, so its OnComplete cannot call reachedCarrot on
             // a destroyed worm.

@@ -173,8 +173,8 @@ public class forestGame : MainGameScript
                 {
                     // Plant objects must be named by their number; this finds the plant for the
                     // correct answer.
-                    int myName = int.Parse(allPlants[i].name);
-                    if (myName == correct)
+                    int plantNr = int.Parse(allPlants[i].name);
+                    if (plantNr == correct)
                     {
                         allPlants[i].gameObject.SetActive(true);
                         setChildScale(allPlants[i].transform);
