@@ -76,10 +76,10 @@ public class Afinata : EduUtils.Interface.MainGameScript {
         {
             // Button object names must parse as integers 0 to 5, because check compares them with
             // the group index.
-            buttons[i].AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.check);
+            buttons[i].AddComponent<MouseEventSystem>().MouseEvent += this.check;
         }
 
-        reloadSound.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.reloadHang);
+        reloadSound.AddComponent<MouseEventSystem>().MouseEvent += this.reloadHang;
         // Must run before doGame, since the first round already reads grup[0].
         EduUtils.Common.ArrayUtils.randomize(ref grup);
         doGame();
@@ -259,7 +259,7 @@ public class Afinata : EduUtils.Interface.MainGameScript {
                 plantParts[nr].GetComponent<_2dxFX_Outline>().enabled = true;
                 Invoke("blink", 1.5f);
 
-                GameObject leaf = Instantiate(effectPrefab) as GameObject;
+                GameObject leaf = Instantiate(effectPrefab);
                 leaf.transform.position = target.transform.position;
 
                 // Blocks further clicks during the 2 s before reloadGame starts the next round.

@@ -92,7 +92,7 @@ public class BalloonPoff : MainGameScript
 	{
 		colorNr  = balloonColor.getRandom (true);//generate color
 		
-		GameObject bal = Instantiate (balloons) as GameObject;
+		GameObject bal = Instantiate (balloons);
 		bal.GetComponent<ObjectSequence> ().CurrentChildIndex= (uint)colorNr;
 		
 		posX  = posXRand.getRandom (true);// generate side to fly to - or <-

@@ -37,7 +37,7 @@ public class Baloon : MonoBehaviour
 		// getRandom returns 1..5, hence -1 for the child index; the object needs at least five
 		// children.
 		baloons [baloonRandom.getRandom (false) - 1].SetActive (true);
-		this.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.doMouseEvent);
+		this.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += this.doMouseEvent;
 	}
 	#endregion //end Start
 

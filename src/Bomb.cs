@@ -55,7 +55,7 @@ public class Bomb : MonoBehaviour
                 // z is forced to 0 so the bomb stays on the 2D plane and not at camera depth.
                 gameObject.transform.position = new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y, 0);
                 circle.transform.position = gameObject.transform.position;
-                countDown = (GameObject)Instantiate(countDownEffect);
+                countDown = Instantiate(countDownEffect);
                 countDown.transform.position = this.transform.position;
                 Invoke("boomBomb", 2.5f);
             }
@@ -67,9 +67,7 @@ public class Bomb : MonoBehaviour
     {
         GameObject instantiateBoom = Instantiate(boomEffect);
         instantiateBoom.transform.position = this.transform.position;
-        SoundLayer layer = SoundManager.getInstance().getLayerByName("SFX");
-        SoundClip s = layer.getSoundByName("smoke_bomb");
-        s.Play();
+        SoundManager.getInstance().getLayerByName("SFX").getSoundByName("smoke_bomb").Play();
         // A fresh bomb is spawned at the same spot MainCarrot uses in Start, so one is always
         // ready to pick up.
         GameObject inst = Instantiate(bomb);

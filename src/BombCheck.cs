@@ -27,12 +27,12 @@ public class BombCheck : MonoBehaviour {
         gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += takeIt;
     }
     private void init() {
-        circle = Instantiate(this.radius) as GameObject;
+        circle = Instantiate(this.radius);
     }
     private void takeIt(GameObject target, MouseEventType type) {
         if (type == MouseEventType.MOUSE_DOWN && GameObject.Find("SCRIPT").GetComponent<Garbage>().canClick) {
             if (!isFollowing) {
-                circle = Instantiate(radius) as GameObject;
+                circle = Instantiate(radius);
                 isFollowing = true;
             }
             else if (target.transform.position.y < 3.8f) {
@@ -45,10 +45,10 @@ public class BombCheck : MonoBehaviour {
     }
     private void boomBomb() {
         sManager.Play(boomFXClip);
-        GameObject go = Instantiate(boomEffect) as GameObject;
+        GameObject go = Instantiate(boomEffect);
         go.transform.position = this.transform.position;
         go.GetOrAddComponent<TouchDetect>();
-        GameObject bombe = Instantiate(bomb) as GameObject;
+        GameObject bombe = Instantiate(bomb);
         bombe.GetComponent<BombCheck>().isFollowing = false;
         bombe.GetComponent<BombCheck>().init();
         // The new bomb's z stays at the camera's z until its own Update flattens it to 0.

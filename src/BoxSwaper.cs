@@ -69,14 +69,14 @@ public class BoxSwaper : MainGameScript
         {
             // Randomizer over the range for the current round; rebuilt below whenever the range
             // changes.
-            targetRandom = new Randomizer((NumberRange)getCurrentRange(asked));
+            targetRandom = new Randomizer(getCurrentRange(asked));
         }
 
         // getCurrentRange changes after the first two rounds, so the randomizer must be rebuilt
         // when its bounds no longer match.
         if (targetRandom.Min != getCurrentRange(asked).min || targetRandom.Max != getCurrentRange(asked).max)
         {
-            targetRandom = new Randomizer((NumberRange)getCurrentRange(asked));
+            targetRandom = new Randomizer(getCurrentRange(asked));
         }
         int target = targetRandom.getRandom();
         UnityEngine.Debug.Log(target);
@@ -379,7 +379,7 @@ public class BoxSwaper : MainGameScript
 
                 for (int i = 0; i < boxes.Length; i++)
                 {
-                    GameObject tmpInst = Instantiate(effect) as GameObject;
+                    GameObject tmpInst = Instantiate(effect);
                     tmpInst.transform.position = boxes[i].transform.position;
 
                 }

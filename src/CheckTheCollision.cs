@@ -29,7 +29,7 @@ public class CheckTheCollision : MonoBehaviour
 	void  OnTriggerEnter2D (Collider2D other)
 	{
 		Debug.Log ("is touching");
-		GameObject go = Instantiate(effect) as GameObject;
+		GameObject go = Instantiate(effect);
 		go.transform.position = other.transform.position;
 
 		this.sManager.Play (popFXClip);

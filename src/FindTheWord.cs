@@ -229,7 +229,7 @@ public class FindTheWord : MainGameScript
                         {
                             // AddComponent runs on every call, so a grid shown again gets a
                             // further MouseEventSystem and handler.
-                            child.gameObject.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.check);
+                            child.gameObject.AddComponent<MouseEventSystem>().MouseEvent += this.check;
                             child.gameObject.GetComponent<_2dxFX_ColorRGB>().enabled = false;
                         }
                        
@@ -240,7 +240,7 @@ public class FindTheWord : MainGameScript
                         lvls[1].SetActive(true);
                         foreach (Transform child in lvls[1].transform)
                         {
-                            child.gameObject.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.check);
+                            child.gameObject.AddComponent<MouseEventSystem>().MouseEvent += this.check;
                             child.gameObject.GetComponent<_2dxFX_ColorRGB>().enabled = false;
                         }
                        
@@ -261,7 +261,7 @@ public class FindTheWord : MainGameScript
                         lvls[2].SetActive(true);
                         foreach (Transform child in lvls[2].transform)
                         {
-                            child.gameObject.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.check);
+                            child.gameObject.AddComponent<MouseEventSystem>().MouseEvent += this.check;
                             // Round 2 layout 0 may hold children without the color effect; they get
                             // one, since check tints every clicked letter.
                             child.gameObject.GetOrAddComponent<_2dxFX_ColorRGB>().enabled = false;
@@ -273,7 +273,7 @@ public class FindTheWord : MainGameScript
                         lvls[3].SetActive(true);
                         foreach (Transform child in lvls[3].transform)
                         {
-                            child.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.check);
+                            child.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += this.check;
                             child.gameObject.GetComponent<_2dxFX_ColorRGB>().enabled = false;
                         }
                         
@@ -329,7 +329,7 @@ public class FindTheWord : MainGameScript
                         target.GetComponent<_2dxFX_ColorRGB>()._ColorG = 0.5f;
                         target.GetComponent<_2dxFX_ColorRGB>()._ColorB = -0.2f;
                         // A found letter stops taking clicks, so it can't be counted twice.
-                        target.GetComponent<MouseEventSystem>().MouseEvent -= new GenericMouseEvent<GameObject>.MouseDelegate(this.check);
+                        target.GetComponent<MouseEventSystem>().MouseEvent -= this.check;
 
                         doneWord.Add(target);
                         sentWord.Add(target.name);
@@ -411,7 +411,7 @@ public class FindTheWord : MainGameScript
                         target.GetComponent<_2dxFX_ColorRGB>()._ColorR = -0.2f;
                         target.GetComponent<_2dxFX_ColorRGB>()._ColorG = 0.5f;
                         target.GetComponent<_2dxFX_ColorRGB>()._ColorB = -0.2f;
-                        target.GetComponent<MouseEventSystem>().MouseEvent -= new GenericMouseEvent<GameObject>.MouseDelegate(this.check);
+                        target.GetComponent<MouseEventSystem>().MouseEvent -= this.check;
                         doneWord.Add(target);
                         sentWord.Add(target.name);
                         counter++;

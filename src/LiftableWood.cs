@@ -28,7 +28,7 @@ public class LiftableWood : MonoBehaviour
 		SoundManager.reset();
 		sManager = SoundManager.getInstance();
 		putFXClip = sManager.addSound(putFX, "SFX");
-		this.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.doMouseEvent);
+		this.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += this.doMouseEvent;
 		body = this.gameObject.GetComponent<Rigidbody2D>();
 	}
 	#endregion //end Awake
@@ -49,7 +49,7 @@ public class LiftableWood : MonoBehaviour
 			balloon.GetComponent<HingeJoint2D>().connectedBody = this.body;
 			// Hinge anchor in the wood's local space puts the joint exactly where the player
 			// clicked.
-			balloon.GetComponent<HingeJoint2D>().connectedAnchor = (Vector2)this.transform.InverseTransformPoint(mousePos);
+			balloon.GetComponent<HingeJoint2D>().connectedAnchor = this.transform.InverseTransformPoint(mousePos);
             // This count must rise with each balloon; Baloon lowers it on pop.
             GameObject.Find("SCRIPT").GetComponent<MainWoodLifter>().countTheBaloons++;
 		}

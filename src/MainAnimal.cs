@@ -87,13 +87,13 @@ public class MainAnimal : EduUtils.Interface.MainGameScript
         {
             // Box objects must be named "box1" (odd) and "box2" (even), because checkTheNr matches
             // on the name.
-            boxLvl1[i].AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(checkTheNr);
+            boxLvl1[i].AddComponent<MouseEventSystem>().MouseEvent += checkTheNr;
         }
 
         for (int i = 0; i < 12; i++) {
             // Animal objects must be named "0" to "11", because checkTheAnimal parses the name as
             // the number to compare with curNr.
-            animalsLvl2[i].AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(checkTheAnimal);
+            animalsLvl2[i].AddComponent<MouseEventSystem>().MouseEvent += checkTheAnimal;
         }
         doGame();
     }
@@ -122,7 +122,7 @@ public class MainAnimal : EduUtils.Interface.MainGameScript
             // hide the sorted number boxes.
             lvls[0].gameObject.SetActive(false);
             for (int i = 0; i < 2; i++) {
-                boxLvl1[i].GetComponent<MouseEventSystem>().MouseEvent -= new GenericMouseEvent<GameObject>.MouseDelegate(checkTheNr);
+                boxLvl1[i].GetComponent<MouseEventSystem>().MouseEvent -= checkTheNr;
             }
             for (int i = 0; i < allBoxes.Count; i++) { 
                 allBoxes[i].SetActive(false);

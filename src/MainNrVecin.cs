@@ -85,7 +85,7 @@ public class MainNrVecin : MainGameScript {
         sManager.Play(bgClip).loop = true;
 
         for (int i = 0; i < animals.Length; i++) {
-            animals[i].AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(checkTheAnimal);
+            animals[i].AddComponent<MouseEventSystem>().MouseEvent += checkTheAnimal;
         }
 
         for (int i = 0; i < animals.Length; i++) {
@@ -168,7 +168,7 @@ public class MainNrVecin : MainGameScript {
 
         foreach (GameObject karikas in karikak)
         {
-            karikas.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(checkTheNumber);
+            karikas.AddComponent<MouseEventSystem>().MouseEvent += checkTheNumber;
         }
 
 
@@ -254,7 +254,7 @@ public class MainNrVecin : MainGameScript {
                     }
                     baby.transform.DOMove(new Vector3(target.transform.position.x, target.transform.position.y, 0), .5f).SetEase(Ease.InBack);
                     // The matched animal is unhooked for the rest of the game.
-                    target.GetComponent<MouseEventSystem>().MouseEvent -= new GenericMouseEvent<GameObject>.MouseDelegate(checkTheAnimal);
+                    target.GetComponent<MouseEventSystem>().MouseEvent -= checkTheAnimal;
                     canClickOnAnimals = false;
                     canClickOnNumbers = true;
                 }
@@ -296,7 +296,7 @@ public class MainNrVecin : MainGameScript {
                     // Taken out of karikak so reload does not hide it; it stays next to the baby,
                     // unhooked.
                     karikak.Remove(target);
-                    target.GetComponent<MouseEventSystem>().MouseEvent -= new GenericMouseEvent<GameObject>.MouseDelegate(checkTheNumber);
+                    target.GetComponent<MouseEventSystem>().MouseEvent -= checkTheNumber;
                     for (int i = 0; i < animals.Length; i++) {
                         animals[i].gameObject.GetComponentInChildren<_2dxFX_Outline>()._OutLineSpread = 1;
                     }
@@ -306,7 +306,7 @@ public class MainNrVecin : MainGameScript {
                 {
                     clickedNumber.Add(target);
                     // A wrong circle is unhooked at once and cannot cost a second life.
-                    target.GetComponent<MouseEventSystem>().MouseEvent -= new GenericMouseEvent<GameObject>.MouseDelegate(checkTheNumber);
+                    target.GetComponent<MouseEventSystem>().MouseEvent -= checkTheNumber;
                     if (lifeHUD.decreaseLifes() == 0) {
                         Debug.Log("end game bad!");
                         die(0);

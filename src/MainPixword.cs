@@ -484,7 +484,7 @@ public class MainPixword : MainGameScript {
             pos = new Vector3(-3.92f, 1.67f, 0f);
 
         
-        GameObject gg = Instantiate<GameObject>(finalCorrWordEffect, pos, new Quaternion(0,0,0,0));
+        Instantiate(finalCorrWordEffect, pos, new Quaternion(0,0,0,0));
 
         sManager.Play(goodEndFXClip);
 

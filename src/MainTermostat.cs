@@ -81,8 +81,7 @@ public class MainTermostat : MainGameScript
 		
 		// The 0 or 1 result picks addition or subtraction and is also used directly as the child
 		// index of the operator sprite.
-		Randomizer r = new Randomizer(0, 1, false);
-		int addOrSubstract = r.getRandom();
+		int addOrSubstract = new Randomizer(0, 1, false).getRandom();
 		
 		if(addOrSubstract == 0)
 		{
@@ -130,7 +129,7 @@ public class MainTermostat : MainGameScript
 				Debug.Log("ok");
 				sManager.Play(goodFXClip);
 				canClick = false;
-				GameObject effectInstance = (GameObject)Instantiate(effect);
+				GameObject effectInstance = Instantiate(effect);
 				effectInstance.transform.position = target.transform.position;
 				grayBar.transform.DOMove(new Vector3(-2.07f + 0.21f * totalNr, grayBar.transform.position.y, 0), 1);
 				// canClick stays false until the next round starts, which blocks further input

@@ -37,7 +37,7 @@ public class MainWoodLifter : MainGameScript
 		goodFXClip = sManager.addSound(goodFX, "SFX");
 		sManager.getLayerByName ("BACKGROUND").Volume = 0.126f;
 		sManager.Play(bgClip).loop = true;
-		this.resetBtn.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.resetGame);
+		this.resetBtn.GetOrAddComponent<MouseEventSystem>().MouseEvent += this.resetGame;
 		this.activateLevel();
 	}
 	#endregion //end Start
@@ -59,8 +59,8 @@ public class MainWoodLifter : MainGameScript
 		if (this.currentLevel != null)
 		{
 			this.currentLevel.SetActive(false);			
-			this.mainBubble.TriggerEntered -= new ColliderEventSystem.ColliderDelegate(this.mainBubbleTriggerEnter);
-			this.currentCloud.TweenEventGameObject -= new TweenCallbackHelper.TweenCallbackDelegate<GameObject>(levelDone);
+			this.mainBubble.TriggerEntered -= this.mainBubbleTriggerEnter;
+			this.currentCloud.TweenEventGameObject -= levelDone;
 			GameObject.Destroy (this.currentLevel);
 			// The balloons are destroyed with the old level, so the count starts from zero.
 			countTheBaloons = 0;
@@ -84,8 +84,8 @@ public class MainWoodLifter : MainGameScript
 		// Gather the Handlers for Level completetion
 		this.mainBubble = this.currentLevel.GetComponentInChildren<ColliderEventSystem>();
 		this.currentCloud = this.currentLevel.GetComponentInChildren<TweenCallbackHelper>();
-		this.currentCloud.TweenEventGameObject += new TweenCallbackHelper.TweenCallbackDelegate<GameObject>(this.levelDone);
-		this.mainBubble.TriggerEntered += new ColliderEventSystem.ColliderDelegate(this.mainBubbleTriggerEnter);
+		this.currentCloud.TweenEventGameObject += this.levelDone;
+		this.mainBubble.TriggerEntered += this.mainBubbleTriggerEnter;
 	}
 	#endregion //end activateLevel
 

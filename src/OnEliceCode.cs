@@ -37,7 +37,7 @@ public class OnEliceCode : MonoBehaviour
 		SoundManager.reset();
 		sManager = SoundManager.getInstance();
 		clickFXClip = sManager.addSound(clickFX, "SFX");
-		GameObjectExtension.GetOrAddComponent<MouseEventSystem> (this.gameObject).MouseEvent += rotateIt;
+		this.gameObject.GetOrAddComponent<MouseEventSystem> ().MouseEvent += rotateIt;
 		InvokeRepeating("growTheInt", 0,1);
 	}
 	

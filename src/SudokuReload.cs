@@ -28,7 +28,7 @@ public class SudokuReload : MainGameScript {
         if (counter == 4)
             this.die(1);
         else {
-            this.currentLevel = (GameObject)Instantiate(this.level.gameObject);
+            this.currentLevel = Instantiate(this.level.gameObject);
             currentLevel.SetActive(true);
             currentLevel.GetComponent<SudokuBoard>().LevelDone += HandleLevelDone;
         }

@@ -83,10 +83,10 @@ public class TreeSnake : Snake
     {
         // Sets isDead first, which stops Update while the poof particle plays.
         base.HitWall();
-        UnityEngine.GameObject wrongPoof = UnityEngine.Object.Instantiate(wrongPoofPrefab, snake[0].transform.position, new Quaternion()) as GameObject;
+        UnityEngine.GameObject wrongPoof = UnityEngine.Object.Instantiate(wrongPoofPrefab, snake[0].transform.position, new Quaternion());
 
         // Losing the life and resetting wait until the particle system reports that it is done.
-        wrongPoof.GetComponent<ParticleSystemCleaner>().ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(this.endGame);
+        wrongPoof.GetComponent<ParticleSystemCleaner>().ParticleSystemDone += this.endGame;
 
         
         Debug.Log ("hit");

@@ -294,7 +294,7 @@ public class Umbrela : MainGameScript
 			{
 				Debug.Log ("ok");
 				this.sManager.Play(goodFXClip);
-				GameObject go = Instantiate(effect) as GameObject;
+				GameObject go = Instantiate(effect);
 				go.transform.position = new Vector3(target.transform.position.x - 2, target.transform.position.y, 0);
 				// Locking the button and the four arrows of the row keeps a solved answer from
 				// being changed.
@@ -321,7 +321,7 @@ public class Umbrela : MainGameScript
 			{
 				Debug.Log ("ok");
 				this.sManager.Play(goodFXClip);
-				GameObject go = Instantiate(effect) as GameObject;
+				GameObject go = Instantiate(effect);
 				go.transform.position = new Vector3(target.transform.position.x - 2, target.transform.position.y, 0);
 				clickedAlreadyFinal.Add (target);
 				target.SetActive (false);
@@ -344,7 +344,7 @@ public class Umbrela : MainGameScript
 			{
 				Debug.Log ("ok");
 				this.sManager.Play(goodFXClip);
-				GameObject go = Instantiate(effect) as GameObject;
+				GameObject go = Instantiate(effect);
 				go.transform.position = new Vector3(target.transform.position.x - 2, target.transform.position.y, 0);
 				clickedAlreadyFinal.Add (target);
 				target.SetActive (false);
@@ -366,7 +366,7 @@ public class Umbrela : MainGameScript
 			{
 				Debug.Log ("ok");
 				this.sManager.Play(goodFXClip);
-				GameObject go = Instantiate(effect) as GameObject;
+				GameObject go = Instantiate(effect);
 				go.transform.position = new Vector3(target.transform.position.x - 2, target.transform.position.y, 0);
 				clickedAlreadyFinal.Add (target);
 				target.SetActive (false);

@@ -232,7 +232,7 @@ public class forestGame : MainGameScript
 
     void disappear()
     {
-        GameObject tmpInst = Instantiate(effect) as GameObject;
+        GameObject tmpInst = Instantiate(effect);
         tmpInst.transform.position = new Vector3(plant1.transform.position.x, plant1.transform.position.y + 1.2f, 0);
         plant1.SetActive(false);
         plant1.transform.localScale = new Vector3(0.1f, 0.1f, 0f);

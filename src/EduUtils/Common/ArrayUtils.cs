@@ -68,9 +68,7 @@ namespace EduUtils.Common
             for (int t = 0; t < arrToRandomize.Length; t++)
             {
                 T tmp = arrToRandomize[t];
-                var saveIndex = lastOrder[t];
-                int r = saveIndex;
-                lastOrder[t] = r;
+                int r = lastOrder[t];
                 arrToRandomize[t] = arrToRandomize[r];
                 arrToRandomize[r] = tmp;
             }
@@ -91,9 +89,7 @@ namespace EduUtils.Common
             for (int t = 0; t < listToRandomize.Count; t++)
             {
                 T tmp = listToRandomize[t];
-                var curStoreOrder = lastOrder[t];
-                int r = curStoreOrder;
-                lastOrder[t] = r;
+                int r = lastOrder[t];
                 listToRandomize[t] = listToRandomize[r];
                 listToRandomize[r] = tmp;
             }

@@ -82,9 +82,7 @@ namespace EduUtils.Common
         /// </summary>
         private Vector3 getMousePosition()
         {
-            Vector3 point = Input.mousePosition;
-
-            return point;
+            return Input.mousePosition;
         }
 
         void Update()

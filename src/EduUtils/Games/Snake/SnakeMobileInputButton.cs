@@ -14,7 +14,7 @@ public class SnakeMobileInputButton : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        this.gameObject.AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(this.HandleMouseEvent);
+        this.gameObject.AddComponent<MouseEventSystem>().MouseEvent += this.HandleMouseEvent;
     }
 
 
