@@ -305,8 +305,8 @@ public class Afinata : EduUtils.Interface.MainGameScript {
     private void reloadGame()
     {
         counter++;
-        // Six is the length of grup, so every group has been played.
-        if (counter == 6)
+        // Every group has been played.
+        if (counter == grup.Length)
         {
             Debug.Log("end game good");
             canClick = false;

@@ -158,7 +158,7 @@ public class MainNrVecin : MainGameScript {
         baby.transform.localScale = new Vector3(1, 1, 0);
 
         karikak = new List<GameObject>();
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < positions.Length; i++) {
 
             karika = Instantiate(middleKarika);
             karika.transform.position = positions[i];

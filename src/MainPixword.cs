@@ -239,7 +239,7 @@ public class MainPixword : MainGameScript {
 
         // Rows must have at most eleven letters, or the word cannot be laid out; the longest row
         // here has ten.
-        for(int i = 0; i< 11; i++)
+        for(int i = 0; i< posX.Length; i++)
         {
             
             GameObject go = Instantiate(lettersNew);
@@ -262,7 +262,7 @@ public class MainPixword : MainGameScript {
 
         Randomizer lvlBetures = new Randomizer(0, 24, false);
 
-        for (int i = 0; i < 11; i++)
+        for (int i = 0; i < letterBtn.Count; i++)
         {
             if (i < allLtrFr[lvlNr][curWord].Length)
                 letterBtn[i].GetComponent<ObjectSequence>().CurrentChildIndex = (uint)allLtrFr[lvlNr][curWord][i];

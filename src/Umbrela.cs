@@ -147,7 +147,7 @@ public class Umbrela : MainGameScript
 		allBif.Add (bifTotal4);
 		// The four answer buttons are reused for every screen, so their handlers are attached only
 		// once here.
-		for (int i = 0; i < 4; i++) 
+		for (int i = 0; i < allBif.Count; i++) 
 		{
 			allBif[i].AddComponent<MouseEventSystem> ().MouseEvent += check;
 		}
