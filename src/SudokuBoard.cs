@@ -234,7 +234,7 @@ public class SudokuBoard : MainGameScript {
             s.gameObject.SetActive(false);
         }
         if (UnityEngine.Random.value <= 0.5f) {
-            int rand = randomPicked.getRandom();
+            randomPicked.getRandom();
             for (int i = 0; i < 3; i++) {
                 // randomPicked yields 1..3; subtracting 1 gives the row index (or the column index
                 // in the other branch) to reveal.
@@ -247,7 +247,7 @@ public class SudokuBoard : MainGameScript {
             
         }
         else {
-            int rand = randomPicked.getRandom();
+            randomPicked.getRandom();
             for (int i = 0; i < 3; i++) {
                 ObjectSequence next = grid[i][randomPicked.randomRule.getLastBlock() - 1];
                 next.gameObject.SetActive(true);
